@@ -195,6 +195,7 @@ public class ButtonsScript : MonoBehaviour
 
 	public virtual void WinLoadButton()
 	{
+		((EditorGUIScript)myMainCamera.GetComponent(typeof(EditorGUIScript))).deleteAllSquads();
 		Vector3 position = winPanel.transform.position;
 		position.x = -101;
 		winPanel.transform.position = position;

@@ -51,14 +51,6 @@ public virtual void StoreUpdateButton() {
     downloadTimer = 0;
 }
 
-private static bool IsInsideFolder(string basePath, string relative) {
-    string root = Path.GetFullPath(basePath.Length == 0 ? "." : basePath);
-    if (!root.EndsWith(Path.DirectorySeparatorChar.ToString())) root += Path.DirectorySeparatorChar;
-    string full = Path.GetFullPath(Path.Combine(root, relative));
-    if (!full.EndsWith(Path.DirectorySeparatorChar.ToString())) full += Path.DirectorySeparatorChar;
-    return full.StartsWith(root, System.StringComparison.Ordinal);
-}
-
 public virtual void DownloadPurchase() {
     int _1dOffset = 0;
     string downloadPath;
@@ -116,7 +108,7 @@ public virtual void MainMenuButton() {
     missionUnlock = 0;
     ((UnityEngine.Component) titlePanel).transform.position = new Vector3 (((UnityEngine.Component) titlePanel).transform.position.x, ((UnityEngine.Component) titlePanel).transform.position.y, titlePanelZ);
     ((UnityEngine.Component) centerPanel).transform.position = new Vector3 (((UnityEngine.Component) centerPanel).transform.position.x, ((UnityEngine.Component) centerPanel).transform.position.y, -19.06545f);
-    ((UnityEngine.Component) bottomPanel).transform.position = new Vector3 (((UnityEngine.Component) bottomPanel).transform.position.x, ((UnityEngine.Component) bottomPanel).transform.position.y, -16.14154f);
+    bottomPanel.transform.position = new Vector3 (bottomPanel.transform.position.x, bottomPanel.transform.position.y, -16.14154f);
     zoomStart = (((UnityEngine.Component) this).camera.orthographicSize = uiCamera.orthographicSize = aspectSize[gameAspect]);
     ((UnityEngine.Component) this).transform.position = new Vector3 (aspectX[gameAspect], ((UnityEngine.Component) this).transform.position.y, ((UnityEngine.Component) this).transform.position.z);
     ((UnityEngine.Component) this).transform.position = new Vector3 (((UnityEngine.Component) this).transform.position.x, ((UnityEngine.Component) this).transform.position.y, aspectZ[gameAspect]);

@@ -483,6 +483,7 @@ public partial class EditorGUIScript : MonoBehaviour{
 			music.loop = true;
 			music.clip = MusicList [0];
 			music.Play ();
+			winMusicIsPlaying = 0;
 		}
 		
 		if(music.volume != musicVolume){  //music.volume is the current value.  MusicVolume is the setting you want.

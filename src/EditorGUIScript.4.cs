@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 public partial class EditorGUIScript : MonoBehaviour
 {
@@ -340,7 +339,7 @@ public partial class EditorGUIScript : MonoBehaviour
 			squadX += 13;
 			squadZ = -(squadZ - 8);
 			x = (int)(Mathf.Floor(squadX * 3) + (Mathf.Floor(squadZ * 3) * 84));
-			if(ShortPath(selectedSquad, dx, dz) == false)
+			if(ShortPath(selectedSquad, dx, dz) == 0)
 			{
 				retVal = pathScript.FindPath(x, retVal);
 				if(retVal == 1)
@@ -459,7 +458,7 @@ public partial class EditorGUIScript : MonoBehaviour
 				if(Mathf.Approximately(dx, enemySquadEndX[x]) == true && Mathf.Approximately(dz, enemySquadEndZ[x]) == true)
 				{
 					enemySquadPathPosition[x]++;
-					if(enemySquadPathPosition[x] > enemySquadPathSize[x] || (enemySquadPathPosition[x] == enemySquadPathSize[x] && enemyFinalGoal[x] == false))
+					if(enemySquadPathPosition[x] > enemySquadPathSize[x] || (enemySquadPathPosition[x] == enemySquadPathSize[x] && enemyFinalGoal[x] == 0))
 					{
 						enemyObject[x].renderer.material.SetTextureOffset("_MainTex", new Vector2(enemyU[0], enemyV[0]));
 						enemySquadPathPosition[x] = -1;
@@ -467,7 +466,7 @@ public partial class EditorGUIScript : MonoBehaviour
 						enemySquadSpeed[x] = 0;
 						if(aiScript.oldGoalType[x] == 3) // Checking if AI sending squad to attack flag
 						{
-							xx = IsSquadAtFlag(x + 100, false); // Flag squad is at
+							xx = IsSquadAtFlag(x + 100, 0); // Flag squad is at
 							if(xx != -1 && xx == aiScript.oldGoal[x]) // Is squad at right Flag?
 								aiScript.oldGoalType[x] = 0; // Setting squad to idle mode
 						}
@@ -522,7 +521,7 @@ public partial class EditorGUIScript : MonoBehaviour
 					continue;
 				if(friendlySquadFlagAttach[x] != -1 && playerEndgameTo == -1 && flagType[friendlySquadFlagAttach[x]] == playerEndgameGoal)
 					AddToFriendlyFlagsCount(friendlySquadFlagAttach[x], 0);
-				y = IsSquadAtFlag(x, false); // Flag squad is at
+				y = IsSquadAtFlag(x, 0); // Flag squad is at
 				if(y != -1)
 				{
 					if(playerEndgameType == 1)
@@ -578,7 +577,7 @@ public partial class EditorGUIScript : MonoBehaviour
 					continue;
 				if(enemySquadFlagAttach[x] != -1 && enemyEndgameTo == -1 && flagType[enemySquadFlagAttach[x]] == enemyEndgameGoal)
 					AddToEnemyFlagsCount(enemySquadFlagAttach[x], 0);
-				y = IsSquadAtFlag(x + 100, false); // Flag squad is at
+				y = IsSquadAtFlag(x + 100, 0); // Flag squad is at
 				if(y != -1)
 				{
 					if(enemyEndgameType == 1)

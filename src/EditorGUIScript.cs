@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [System.Serializable]
-public class EditorGUIScript : MonoBehaviour
+public partial class EditorGUIScript : MonoBehaviour
 {
 
     private int currentVersion = 1;

@@ -1,0 +1,84 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// a mission played through the example's commands: selecting, moving, winning, losing
+public class GameTests
+{
+    [Fact]
+    public void TypedCommandsLoadAMissionAndADragSendsTheSquadAlongItsPath()
+    {
+        Play play = Play.FirstStart();
+        play.Load(0);
+        Assert.Contains("gameTitleText: Take the Flag", play.output.ToString());
+        play.TapSquad(0);
+        Assert.Equal(0, play.game.selectedSquad);
+        Assert.Equal("10", play.Text("sizeText"));
+
+        play.DragSquad(0, -4.5f, 1.2f);
+        Assert.True(play.game.friendlySquadPathSize[0] > 9);
+        play.WaitUntil(() => play.game.friendlySquadPathPosition[0] == -1, 120);
+        Assert.Equal(-4.5f, play.game.friendlySquadX[0], 1);
+        Assert.Equal(1.2f, play.game.friendlySquadZ[0], 1);
+        play.Do("state", "jump 1");
+        Assert.Contains("friendly 0: x -4.5", play.output.ToString());
+        Assert.Contains("cannot read: jump 1", play.output.ToString());
+    }
+
+    [Fact]
+    public void TakingTheFlagWinsAndMarksTheMissionWon()
+    {
+        Play play = Play.FirstStart();
+        play.Load(0);
+        play.Do("toggle speedButton 1");
+        play.DragSquad(0, 0.5f, 0.5f);
+        play.WaitUntil(() => play.game.buttonDown == 3, 200);
+        Assert.Equal(1, play.game.winPanel.transform.position.x);
+        Assert.Equal(new[] { "2", "0", "0" }, File.ReadAllLines(Path.Combine(play.folder, "Tutorials", "played.txt"))[..3]);
+        Assert.Equal("win music", play.game.music.clip.name);
+
+        // the win unlocks the next mission, which loads at once
+        play.Do("press WinLoadButton");
+        Assert.Equal("Hold the Castle", play.Text("gameTitleText"));
+        Assert.Single(Object.FindObjectsOfType(typeof(GameObject)), g => ((GameObject)g).name == "m0");
+    }
+
+    [Fact]
+    public void LosingTheLastSquadShowsTheLosePanel()
+    {
+        Play play = Play.With(new Mission().Friend(0, 0, 1).Enemy(0.5f, 0, 20, 50, -1, 1));
+        play.WaitUntil(() => play.game.buttonDown == 5, 60);
+        Assert.Equal(1, GameObject.Find("LoseGamePanel").transform.position.x);
+        Assert.Equal(2, play.game.endgame);
+    }
+
+    [Fact]
+    public void AnEnemyInForestIsHiddenUntilAFriendlySquadComesClose()
+    {
+        Play play = Play.With(new Mission().Paint(2, 2, -2, 5, 2).Friend(-1, 0, 10).Enemy(3.5f, 0, 5, 10, -1, 0, 1));
+        play.Do("wait 1.5");
+        Assert.Equal(-10, play.game.enemySquadVisible[0]);
+        Assert.True(play.game.enemyObject[0].transform.position.y < -9);
+        play.DragSquad(0, 2.2f, 0);
+        play.WaitUntil(() => play.game.enemySquadVisible[0] == 0, 90);
+        Assert.True(play.game.enemyObject[0].transform.position.y > 0);
+    }
+
+    [Fact]
+    public void TheOpponentSettingSurvivesARestart()
+    {
+        Play play = Play.FirstStart();
+        Directory.CreateDirectory(Path.Combine(play.folder, "Tutorials1"));
+        File.Copy(Path.Combine(play.folder, "Tutorials", "The Forest.aaw"), Path.Combine(play.folder, "Tutorials1", "Duel.aaw"));
+        play.Do("press PlayGameButton", "toggle opponentToggle 1");
+        Assert.Equal("Duel", play.Text("missionsList"));
+        play.Do("pick missionsList 0");
+        Assert.Equal("Duel", play.Text("gameTitleText"));
+
+        Play again = new Play(play.folder);
+        Assert.Equal(1, again.game.opponent);
+        again.Do("press PlayGameButton");
+        Assert.Equal(1, ((UIStateToggleBtn)again.scene.Field("opponentToggle")).StateNum);
+        Assert.Equal("Duel", again.Text("missionsList"));
+    }
+}

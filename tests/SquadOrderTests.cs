@@ -1,0 +1,66 @@
+using Xunit;
+
+// the orders panel's split, join and next buttons
+public class SquadOrderTests
+{
+    static Play Ordering(Mission mission)
+    {
+        Play play = Play.With(mission);
+        play.TapSquad(0);
+        play.Do("press CheckSetUpSquad", "wait 0.5");
+        Assert.Equal(4, play.game.buttonDown);
+        return play;
+    }
+
+    [Fact]
+    public void SplitThenJoinGivesBackOneSquad()
+    {
+        Play play = Ordering(new Mission().Friend(0, 0, 11).Friend(-6, 0, 4).Enemy(10, 5, 3, 10));
+        play.Do("press SplitButton");
+        Assert.Equal(3, play.game.numFriendlySquads);
+        Assert.Equal(6, play.game.friendlySquadSize[0]);
+        Assert.Equal(5, play.game.friendlySquadSize[2]);
+        Assert.Equal(0.4f, play.game.friendlySquadX[2], 3);
+        Assert.Equal("f2", play.scene.Field<UnityEngine.GameObject[]>("friendlyObject")[2].name);
+        Assert.Equal(-1, play.game.buttonDown);
+
+        play.Do("press CheckSetUpSquad", "wait 0.5", "press JoinButton");
+        Assert.Equal(11, play.game.friendlySquadSize[0]);
+        Assert.Equal(1, play.game.deletedFriendlySquads[2]);
+        Assert.Equal(15, play.scene.Field<int>("numFriendlyMen"));
+    }
+
+    [Fact]
+    public void JoinStopsAtTwentyFive()
+    {
+        Play play = Ordering(new Mission().Friend(0, 0, 20).Friend(0.5f, 0, 10).Enemy(10, 5, 3, 10));
+        play.Do("press JoinButton");
+        Assert.Equal(25, play.game.friendlySquadSize[0]);
+        Assert.Equal(5, play.game.friendlySquadSize[1]);
+        Assert.Equal(0, play.game.deletedFriendlySquads[1]);
+    }
+
+    [Fact]
+    public void SplittingBesideTheMapEdgeStaysOnTheMap()
+    {
+        Play play = Ordering(new Mission().Friend(14.6f, 0, 8).Enemy(0, 5, 3, 10));
+        play.Do("press SplitButton");
+        Assert.Equal(14.6f, play.game.friendlySquadX[1], 3);
+        Assert.Equal(0.4f, play.game.friendlySquadZ[1], 3);
+        Assert.NotEqual(-1, play.game.GetTileLocation(play.game.friendlySquadX[1], play.game.friendlySquadZ[1]));
+    }
+
+    [Fact]
+    public void NextCyclesBetweenSquadsStandingTogether()
+    {
+        Play play = Play.With(new Mission().Friend(0, 0, 8).Friend(0.1f, 0, 6).Enemy(10, 5, 3, 10));
+        play.TapSquad(1);
+        int first = play.game.selectedSquad;
+        play.Do("wait 1.1");
+        Assert.Equal(1.126f, play.PanelZ("nextButton"));
+        play.Do("press NextButton");
+        Assert.Equal(1 - first, play.game.selectedSquad);
+        play.Do("press NextButton");
+        Assert.Equal(first, play.game.selectedSquad);
+    }
+}
