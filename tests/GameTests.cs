@@ -36,6 +36,9 @@ public class GameTests
         Assert.Equal(1, play.game.winPanel.transform.position.x);
         Assert.Equal(new[] { "2", "0", "0" }, File.ReadAllLines(Path.Combine(play.folder, "Tutorials", "played.txt"))[..3]);
         Assert.Equal("win music", play.game.music.clip.name);
+        play.Do("wait 21");
+        Assert.Equal("menu music", play.game.music.clip.name);
+        Assert.Equal(0, play.game.winMusicIsPlaying);
 
         // the win unlocks the next mission, which loads at once
         play.Do("press WinLoadButton");

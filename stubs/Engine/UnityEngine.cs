@@ -236,8 +236,6 @@ namespace UnityEngine
         Material shared;
         Material own;
 
-        public Material sharedMaterial { get { return shared; } set { shared = value; own = null; } }
-
         // the renderer's own copy: changing it leaves the shared material alone
         public Material material
         {
@@ -280,13 +278,6 @@ namespace UnityEngine
         public void SetTextureOffset(string property, Vector2 offset)
         {
             offsets[property] = offset;
-        }
-
-        public Vector2 GetTextureOffset(string property)
-        {
-            Vector2 offset;
-            offsets.TryGetValue(property, out offset);
-            return offset;
         }
 
         public void SetTextureScale(string property, Vector2 scale)
@@ -428,11 +419,6 @@ namespace UnityEngine
             return (float)Math.Floor(f);
         }
 
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
-        }
-
         public static float Clamp(float value, float min, float max)
         {
             return value < min ? min : value > max ? max : value;
@@ -497,8 +483,6 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
-
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
