@@ -1,8 +1,8 @@
 // Does Unity's part, and no more: lays out the scene the game's scripts expect (built in code,
 // by reflection over their public fields), starts the scripts and feeds them frames of 1/30 s,
 // touches and button presses. Commands, one a line:
-//   tap X Y | drag X1 Y1 X2 Y2 (screen pixels) | press NAME (a public handler of EditorGUIScript
-//   or ButtonsScript, as its EZ GUI button calls it) | pick LIST N (a row of a scroll list) |
+//   tap X Y | drag X1 Y1 X2 Y2 (screen pixels) | press NAME (a button handler of EditorGUIScript
+//   or ButtonsScript, as its EZ GUI button calls it while the button is shown) | pick LIST N (a row of a scroll list) |
 //   toggle NAME N | wait SECONDS | state | quit
 // After each command it prints the texts that changed.
 using System;
@@ -24,6 +24,18 @@ public class Scene
     };
     static readonly string[] toggleObjects = { "speedButton", "squadSpeedButton", "squadSpeedStoneButton" };
     static readonly string[] namedPanels = { "QuitPanel", "LoseGamePanel", "AlertPanel", "NewVersionPanel", "SelectedSquadPanel" };
+    // the button handlers whose names don't end in Button, OK or Ok
+    static readonly string[] otherHandlers = { "CheckSetUpSquad", "StoreNext", "StoreLast", "StoreOK" };
+    // the buttons the game puts out of view: handler, its button, the panel the button stands on
+    static readonly Dictionary<string, string[]> buttonPlaces = new Dictionary<string, string[]>
+    {
+        { "StoreButton", new[] { "storeButton" } }, { "StoreOKButton", new[] { "storeBuyButton", "storePanel" } },
+        { "StoreUpdateButton", new[] { "storeUpdateButton", "storePanel" } }, { "StoreNext", new[] { "storeNextButton", "storePanel" } },
+        { "StoreLast", new[] { "storeLastButton", "storePanel" } }, { "SplitButton", new[] { "squadSplitButton", "SelectedSquadPanel" } },
+        { "JoinButton", new[] { "squadJoinButton", "SelectedSquadPanel" } }, { "GroupButton", new[] { "squadGroupButton", "SelectedSquadPanel" } },
+        { "UnGroupButton", new[] { "squadUnGroupButton", "SelectedSquadPanel" } }, { "MoveButton", new[] { "squadMoveButton", "SelectedSquadPanel" } },
+        { "NextButton", new[] { "nextButton" } }
+    };
 
     public EditorGUIScript game;
     public ButtonsScript buttons;
@@ -72,6 +84,11 @@ public class Scene
             new GameObject(name).AddComponent<UIPanel>();
         foreach (Component script in new Component[] { game, path, ai, fog, buttons })
             Wire(script);
+        // as the game finds them at start: the squad panel and the store closed, the store's buttons out of view
+        GameObject.Find("SelectedSquadPanel").transform.position = new Vector3(40, 0, 0);
+        Named("storePanel").transform.position = new Vector3(400, 0, 0);
+        foreach (string name in new[] { "storeBuyButton", "storeUpdateButton", "storeNextButton", "storeLastButton" })
+            Named(name).transform.localPosition = new Vector3(0, 0, -40);
     }
 
     // hands each public field of a script the scene object of that name, shared between scripts
@@ -197,8 +214,13 @@ public class Scene
                 Frame(new Vector2(n[1] + (n[3] - n[1]) * i / 10, n[2] + (n[4] - n[2]) * i / 10));
             Frame();
         }
-        else if (command == "press 1" && (Call(game, words[1]) || Call(buttons, words[1])))
-            Frame();
+        else if (command == "press 1" && IsHandler(words[1]))
+        {
+            if (Hidden(words[1]))
+                output.WriteLine(words[1] + ": its button is not shown");
+            else if (Call(game, words[1]) || Call(buttons, words[1]))
+                Frame();
+        }
         else if (command == "pick 2" && numbers && Field(words[1]) is UIScrollList)
         {
             ((UIScrollList)Field(words[1])).SetSelectedItem((int)n[2]);
@@ -221,6 +243,23 @@ public class Scene
         else
             output.WriteLine("cannot read: " + line.Trim());
         PrintChanges();
+    }
+
+    // a public method of the scripts that a button of the scene is bound to
+    bool IsHandler(string name)
+    {
+        if (!name.EndsWith("Button") && !name.EndsWith("OK") && !name.EndsWith("Ok") && Array.IndexOf(otherHandlers, name) == -1)
+            return false;
+        return game.GetType().GetMethod(name, Type.EmptyTypes) != null || buttons.GetType().GetMethod(name, Type.EmptyTypes) != null;
+    }
+
+    // the game put its button out of view: pushed back to z -19 or below, or on a closed panel
+    bool Hidden(string handler)
+    {
+        string[] place;
+        if (!buttonPlaces.TryGetValue(handler, out place))
+            return false;
+        return GameObject.Find(place[0]).transform.localPosition.z <= -19 || (place.Length > 1 && GameObject.Find(place[1]).transform.position.x >= 40);
     }
 
     // a field of EditorGUIScript, whatever its access

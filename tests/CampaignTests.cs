@@ -72,6 +72,18 @@ public class CampaignTests
     }
 
     [Fact]
+    public void NoPressPassesTheStoreUnpaid()
+    {
+        Play play = Play.FirstStart();
+        play.WaitUntil(() => play.PanelZ("storeButton") == -6.57f, 5);
+        play.Do("press DownloadPurchase", "press StoreOKButtonOld", "press StoreUpdateButton", "press StoreButton", "press StoreUpdateButton", "wait 5");
+        Assert.False(Directory.Exists(Path.Combine(play.folder, "Conquest")));
+        Assert.Contains("cannot read: press DownloadPurchase", play.output.ToString());
+        Assert.Contains("cannot read: press StoreOKButtonOld", play.output.ToString());
+        Assert.Contains("StoreUpdateButton: its button is not shown", play.output.ToString());
+    }
+
+    [Fact]
     public void NextAndLastWalkTheCampaignsAndHideAtTheEnds()
     {
         string store = Path.Combine(Path.GetTempPath(), "store-" + System.Guid.NewGuid().ToString("N"));

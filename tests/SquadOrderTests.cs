@@ -51,6 +51,16 @@ public class SquadOrderTests
     }
 
     [Fact]
+    public void HiddenJoinAndSplitButtonsDoNothing()
+    {
+        Play play = Ordering(new Mission().Friend(0, 0, 1).Friend(-6, 0, 4).Enemy(10, 5, 3, 10));
+        play.Do("press JoinButton", "press SplitButton");
+        Assert.Equal(2, play.game.numFriendlySquads);
+        Assert.Equal(1, play.game.friendlySquadSize[0]);
+        Assert.DoesNotContain("error", play.output.ToString());
+    }
+
+    [Fact]
     public void NextCyclesBetweenSquadsStandingTogether()
     {
         Play play = Play.With(new Mission().Friend(0, 0, 8).Friend(0.1f, 0, 6).Enemy(10, 5, 3, 10));
