@@ -1,9 +1,9 @@
 // Does Unity's part, and no more: lays out the scene the game's scripts expect (built in code,
 // by reflection over their public fields), starts the scripts and feeds them frames of 1/30 s,
 // touches and button presses. Commands, one a line:
-//   tap X Y | drag X1 Y1 X2 Y2 (screen pixels) | press NAME (a button handler of EditorGUIScript
-//   or ButtonsScript, as its EZ GUI button calls it while the button is shown) | pick LIST N (a row of a scroll list) |
-//   toggle NAME N | wait SECONDS | state | quit
+//   tap X Y | drag X1 Y1 X2 Y2 | pinch X Y D1 D2 (screen pixels) | press NAME (a button handler
+//   of EditorGUIScript or ButtonsScript, as its EZ GUI button calls it while the button is shown) |
+//   pick LIST N (a row of a scroll list) | toggle NAME N | wait SECONDS | state | quit
 // After each command it prints the texts that changed.
 using System;
 using System.Collections.Generic;
@@ -214,6 +214,15 @@ public class Scene
                 Frame(new Vector2(n[1] + (n[3] - n[1]) * i / 10, n[2] + (n[4] - n[2]) * i / 10));
             Frame();
         }
+        else if (command == "pinch 4" && numbers)
+        {
+            for (int i = 0; i <= 10; i++)
+            {
+                float half = (n[3] + (n[4] - n[3]) * i / 10) / 2;
+                Frame(new Vector2(n[1] - half, n[2]), new Vector2(n[1] + half, n[2]));
+            }
+            Frame();
+        }
         else if (command == "press 1" && IsHandler(words[1]))
         {
             if (Hidden(words[1]))
@@ -317,6 +326,8 @@ public class Scene
     void PrintState()
     {
         output.WriteLine("buttonDown " + game.buttonDown + " paused " + game.paused + " endgame " + game.endgame + " selected " + game.selectedSquad);
+        Transform view = game.camera.transform;
+        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera x {0:0.00} z {1:0.00} orthographicSize {2:0.00}", view.position.x, view.position.z, game.camera.orthographicSize));
         PrintSquads("friendly", game.numFriendlySquads, game.deletedFriendlySquads, game.friendlySquadX, game.friendlySquadZ, game.friendlySquadSize, game.friendlySquadCondition, game.friendlySquadSpeed, Field<int[]>("friendlyFightList"));
         PrintSquads("enemy", game.numEnemySquads, game.deletedEnemySquads, game.enemySquadX, game.enemySquadZ, game.enemySquadSize, game.enemySquadCondition, game.enemySquadSpeed, game.enemyFightList);
         for (int i = 0; i < game.numFlags; i++)

@@ -10,7 +10,7 @@ public partial class EditorGUIScript : MonoBehaviour {
     //
 
     public virtual bool inputDown() {
-        return currentDown;
+        return currentDown && Input.touchCount < 2;
     }
 
     public virtual bool inputFirstDown() {
@@ -77,7 +77,7 @@ public partial class EditorGUIScript : MonoBehaviour {
     }
 
     public virtual void ShowQuote() {
-        quoteText.Text = shadowText.Text = quotes[new System.Random().Next(quotes.Length)];
+        quoteText.Text = shadowText.Text = quotes[(int)(UnityEngine.Random.value * quotes.Length) % quotes.Length];
         quotePanel.transform.localPosition = new Vector3(quotePanel.transform.localPosition.x, quotePanel.transform.localPosition.y, 0);
         buttonDown = 12;
     }

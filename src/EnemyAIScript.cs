@@ -286,7 +286,7 @@ public class EnemyAIScript : MonoBehaviour
         return best;
     }
 
-    // sends squad x to the nearest village or city; 0 if there is none
+    // sends squad x to the nearest village or city; with none within 3 units it rests where it stands
     private int GoRest(int x)
     {
         int i;
@@ -313,8 +313,12 @@ public class EnemyAIScript : MonoBehaviour
                 bestD = d;
             }
         }
-        if (best == -1)
-            return 0;
+        if (best == -1 || bestD > 9)
+        {
+            gui.enemyResting[x] = 1;
+            gui.enemySquadSpeed[x] = 0;
+            return 1;
+        }
         goal[x] = best;
         goalType[x] = 2;
         UpdateSquadGoals(x);

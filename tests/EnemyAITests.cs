@@ -41,6 +41,19 @@ public class EnemyAITests
     }
 
     [Fact]
+    public void ATiredSquadFarFromAVillageRestsWhereItStandsUntilFit()
+    {
+        Play play = Play.With(new Mission().Paint(8, 6, 0, 7, 1).Friend(-4, 0, 5).Enemy(0, 0, 5, 60, -1, 1, 0, 25));
+        play.Do("toggle speedButton 1", "wait 1.5");
+        Assert.Equal(1, play.game.enemyResting[0]);
+        play.WaitUntil(() => play.game.enemySquadCondition[0] >= 90, 60);
+        Assert.Equal(0f, play.game.enemySquadX[0]);
+        play.Do("wait 1.5");
+        Assert.Equal(1, AI(play).goalType[0]);
+        Assert.True(play.game.enemySquadX[0] < 0);
+    }
+
+    [Fact]
     public void NothingMovesWhilePaused()
     {
         Play play = Play.With(new Mission().Friend(-4, 0, 5).Enemy(4, 0, 5, 60, -1, 1));

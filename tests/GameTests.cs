@@ -47,6 +47,18 @@ public class GameTests
     }
 
     [Fact]
+    public void APinchZoomsTheMapInAndOutNoFurtherThanItsLimits()
+    {
+        Play play = Play.With(new Mission().Friend(-10, 5, 5).Enemy(10, 5, 3, 10));
+        Assert.Equal(8.76f, play.game.camera.orthographicSize, 2);
+        play.Do("pinch 640 400 80 1200");
+        Assert.Equal(8.76f / 3, play.game.camera.orthographicSize, 2);
+        play.Do("pinch 640 400 1200 80", "state");
+        Assert.Equal(8.76f, play.game.camera.orthographicSize, 2);
+        Assert.Contains("orthographicSize 8.76", play.output.ToString());
+    }
+
+    [Fact]
     public void LosingTheLastSquadShowsTheLosePanel()
     {
         Play play = Play.With(new Mission().Friend(0, 0, 1).Enemy(0.5f, 0, 20, 50, -1, 1));

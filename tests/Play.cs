@@ -151,9 +151,9 @@ public class Mission
         return this;
     }
 
-    public Mission Enemy(float x, float z, int size, int sight, int goal = -1, int aggressive = 0, int reserve = 0)
+    public Mission Enemy(float x, float z, int size, int sight, int goal = -1, int aggressive = 0, int reserve = 0, int condition = 100)
     {
-        enemy.Add(Thousands(x) + "," + Thousands(z) + "," + size + "," + sight + "," + (goal + 1) + ",100," + aggressive + "," + reserve + ",-1");
+        enemy.Add(Thousands(x) + "," + Thousands(z) + "," + size + "," + sight + "," + (goal + 1) + "," + condition + "," + aggressive + "," + reserve + ",-1");
         return this;
     }
 
