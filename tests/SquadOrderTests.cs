@@ -1,6 +1,6 @@
 using Xunit;
 
-// the orders panel's split, join and next buttons
+// the orders panel's split, join, group and next buttons
 public class SquadOrderTests
 {
     static Play Ordering(Mission mission)
@@ -72,5 +72,25 @@ public class SquadOrderTests
         Assert.Equal(1 - first, play.game.selectedSquad);
         play.Do("press NextButton");
         Assert.Equal(first, play.game.selectedSquad);
+    }
+
+    [Fact]
+    public void ARectangleGroupsTwoSquadsThatMoveTogetherUntilUngrouped()
+    {
+        Play play = Ordering(new Mission().Friend(-2, 0, 5).Friend(-1, 0, 5).Enemy(10, 5, 3, 10));
+        play.Do("press GroupButton", "drag " + play.At(-3, -1) + " " + play.At(0, 1));
+        Assert.Equal(new[] { 100, 0 }, play.scene.Field<int[]>("friendlySquadGroup")[..2]);
+
+        play.Do("toggle speedButton 1");
+        play.DragSquad(0, -2, 4);
+        play.WaitUntil(() => play.game.friendlySquadZ[0] > 1 && play.game.friendlySquadZ[1] > 1, 30);
+
+        play.TapSquad(1);
+        play.Do("press CheckSetUpSquad", "wait 0.5", "press UnGroupButton");
+        Assert.Equal(new[] { -1, -1 }, play.scene.Field<int[]>("friendlySquadGroup")[..2]);
+        float z0 = play.game.friendlySquadZ[0];
+        play.DragSquad(1, -1, -4);
+        play.WaitUntil(() => play.game.friendlySquadZ[1] < z0 - 1, 30);
+        Assert.Equal(z0, play.game.friendlySquadZ[0]);
     }
 }
