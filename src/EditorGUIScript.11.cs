@@ -280,7 +280,7 @@ public partial class EditorGUIScript : MonoBehaviour {
         }
         try
         {
-            StreamReader streamReader = new StreamReader(path + "opponent.txt");
+            using StreamReader streamReader = new StreamReader(path + "opponent.txt");
             opponent = UnityBuiltins.parseInt(streamReader.ReadLine());
             streamReader.Close();
         }

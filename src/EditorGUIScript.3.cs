@@ -299,6 +299,7 @@ public partial class EditorGUIScript : MonoBehaviour{
 				scrollSpeed=camera.orthographicSize/aspectSize[gameAspect];
 				scrollSpeed*=5;
 				newMove.x= cameraMaxX.x *.15f;
+				newMove.z= Screen.height *.15f;
 				if(mPosX>cameraMaxX.x - newMove.x){
 					Vector3 temp32=camera.transform.position;
 					temp32.x += scrollSpeed * Time.deltaTime;
@@ -309,12 +310,12 @@ public partial class EditorGUIScript : MonoBehaviour{
 					temp33.x -= scrollSpeed * Time.deltaTime;
 					camera.transform.position=temp33;
 				}
-				if(mPosY>cameraMaxZ.y - newMove.x){
+				if(mPosY>cameraMaxZ.y - newMove.z){
 					Vector3 temp34=camera.transform.position;
 					temp34.z += scrollSpeed * Time.deltaTime;
 					camera.transform.position=temp34;
 				}
-				if(mPosY<cameraMinZ.y + newMove.x){
+				if(mPosY<cameraMinZ.y + newMove.z){
 					Vector3 temp35=camera.transform.position;
 					temp35.z -= scrollSpeed * Time.deltaTime;
 					camera.transform.position=temp35;

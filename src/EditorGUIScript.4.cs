@@ -634,7 +634,7 @@ public partial class EditorGUIScript : MonoBehaviour
 					if(friendlyFlagsCount[xx] == -1)
 						break;
 				}
-				if(playerEndgameTo != -1) // Going from-to
+				if(playerEndgameTo != -1 && playerEndgameGoal != -1) // Going from-to
 				{
 					if(xx == flagCount[playerEndgameGoal]) // Check correct flags
 					{
@@ -650,9 +650,9 @@ public partial class EditorGUIScript : MonoBehaviour
 						}
 					}
 				}
-				else if(playerEndgameGoal != -1)
+				else if(playerEndgameGoal != -1 || playerEndgameTo != -1) // Or only going to
 				{
-					if(xx == flagCount[playerEndgameGoal]) // Check correct flags
+					if(xx == flagCount[playerEndgameGoal != -1 ? playerEndgameGoal : playerEndgameTo]) // Check correct flags
 					{
 						endgame = 1;
 						return; // Endgame triggered - no need to continue checking flags
@@ -666,7 +666,7 @@ public partial class EditorGUIScript : MonoBehaviour
 					if(enemyFlagsCount[xx] == -1)
 						break;
 				}
-				if(enemyEndgameTo != -1) // Going from-to
+				if(enemyEndgameTo != -1 && enemyEndgameGoal != -1) // Going from-to
 				{
 					if(xx == flagCount[enemyEndgameGoal]) // Check correct flags
 					{
@@ -682,9 +682,9 @@ public partial class EditorGUIScript : MonoBehaviour
 						}
 					}
 				}
-				else if(enemyEndgameGoal != -1)
+				else if(enemyEndgameGoal != -1 || enemyEndgameTo != -1) // Or only going to
 				{
-					if(xx == flagCount[enemyEndgameGoal]) // Check correct flags
+					if(xx == flagCount[enemyEndgameGoal != -1 ? enemyEndgameGoal : enemyEndgameTo]) // Check correct flags
 					{
 						endgame = 2;
 						return; // Endgame triggered - no need to continue checking flags

@@ -122,7 +122,8 @@ public partial class EditorGUIScript : MonoBehaviour
                         {
                             this.enemyFightList[i] = this.friendlyFightList[j];
                             this.enemySquadSpeed[i] = 0;
-                            this.friendlySquadOldSpeed[j] = this.friendlySquadSpeed[j];
+                            if (this.friendlySquadSpeed[j] != 0) // else it kept its speed when its fight began
+                                this.friendlySquadOldSpeed[j] = this.friendlySquadSpeed[j];
                             this.friendlySquadSpeed[j] = 0;
                             this.enemySquadVisible[i] = 0;
                             if (IsInSelectedFight(i + 100) != 0)
@@ -773,7 +774,6 @@ public partial class EditorGUIScript : MonoBehaviour
                     this.friendlySquadZ[j] = tempHeight;
                     this.friendlySquadSize[j] = 1;
                     this.friendlySquadCondition[j] = 100;
-                    this.enemyResting[j] = 0;
                     this.friendlySquadFlagAttach[j] = -1;
                     this.deletedFriendlySquads[j] = 0;
                     this.friendlySquadGroup[j] = -1;
@@ -852,6 +852,7 @@ public partial class EditorGUIScript : MonoBehaviour
                     this.enemySquadZ[j] = tempHeight;
                     this.enemySquadSize[j] = 1;
                     this.enemySquadCondition[j] = 100;
+                    this.enemyResting[j] = 0;
                     this.enemySquadFlagAttach[j] = -1;
                     this.deletedEnemySquads[j] = 0;
                     this.enemySquadSpeed[j] = 0;

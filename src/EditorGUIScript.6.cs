@@ -348,7 +348,7 @@ public virtual void  AddManToSquad ( int  n  )  {
 			numEnemyMen++; //Global counter for endgame
 			
 			//Test for minimum power endgame
-			if (enemyEndgameGoal==12 && numEnemyMen >=playerMinimum)
+			if (enemyEndgameGoal==12 && enemyEndgameTo==-1 && numEnemyMen >=playerMinimum)
 				endgame = 2;
 
 			// scale based on squad size

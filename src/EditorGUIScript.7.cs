@@ -103,7 +103,7 @@ string path;
 		try {
 		str = path + directories[selectedDirectory] + "/played.txt";
 		if (File.Exists(str)) {
-			StreamReader streamReaderListed = new StreamReader(str);
+			using StreamReader streamReaderListed = new StreamReader(str);
 			for (i = 0; i < files.Length; i++) played[i] = UnityBuiltins.parseInt(streamReaderListed.ReadLine());
 			streamReaderListed.Close();
 			}
@@ -326,7 +326,7 @@ Vector3 vector;
 		str = str2 + directories[selectedDirectory] + "/" + fileName;
 		numFriendlyMen = 0;
 		numEnemyMen = 0;
-		StreamReader streamReader1 = new StreamReader(str + ".aaw");
+		using StreamReader streamReader1 = new StreamReader(str + ".aaw");
 		line = streamReader1.ReadLine();
 		if (line != "AAoW v .5") throw new Exception("File not in correct format");
 		line = streamReader1.ReadLine();

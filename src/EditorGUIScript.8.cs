@@ -384,7 +384,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		j1 = 26 + px * 2;
 		j2 = 16 - pz * 2;
 		
-		t1 = (int) (j1 + j2 * 56);
+		t1 = (int) (Mathf.Floor(j1) + Mathf.Floor(j2) * 56);
 		
 		if(cornerData[t1] == 3 || cornerData[t1] == 4)
 			t = 3;
@@ -1203,7 +1203,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 				
 				t = IsSquadAtFlag(j,1);
 				if(t != -1)
-					if(flagType[t] == f)
+					if(t == n)
 						num += friendlySquadSize[j];
 				
 			}
@@ -1231,7 +1231,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 				
 				t = IsSquadAtFlag(j+100,1);
 				if(t != -1)
-					if(flagType[t] == f)
+					if(t == n)
 						num += enemySquadSize[j];
 				
 			}

@@ -563,7 +563,7 @@ public partial class EditorGUIScript : MonoBehaviour
     // the split squad border z
     private float[] splitZ = new float[]
             {
-                0, 0.3f, 0.4f, 0.3f, 0, -0.3f, -.4f, .3f
+                0, 0.3f, 0.4f, 0.3f, 0, -0.3f, -.4f, -.3f
             };
 
     // blood U

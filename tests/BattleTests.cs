@@ -15,6 +15,14 @@ public class BattleTests
         Assert.InRange(play.game.friendlySquadSize[0], 0, 11);
         Assert.InRange(play.game.enemySquadSize[0], 0, 9);
 
+        // a squad on its way that meets two enemy squads goes on once both are beaten
+        Play twice = Play.With(new Mission().Friend(0, 0, 20).Enemy(3, 0.45f, 1, 1, -1, 0, 1).Enemy(3, -0.05f, 1, 1, -1, 0, 1).Enemy(10, 5, 3, 10));
+        twice.Do("toggle speedButton 1");
+        twice.DragSquad(0, 6, 0);
+        twice.WaitUntil(() => twice.game.deletedEnemySquads[0] + twice.game.deletedEnemySquads[1] == 2, 60);
+        twice.WaitUntil(() => twice.game.friendlySquadPathPosition[0] == -1, 60);
+        Assert.Equal(6f, twice.game.friendlySquadX[0], 1);
+
         // recruits 90: a man every 0.1 s of game time; castleLimit 3
         Play castle = Play.With(new Mission().Set(5, 90).Set(14, 3).Paint(10, 0, 0, 1, 1).Friend(0.5f, 0.5f, 5).Enemy(10, 5, 3, 10));
         castle.WaitUntil(() => castle.game.friendlySquadSize[0] == 8, 5);

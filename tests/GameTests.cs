@@ -23,6 +23,15 @@ public class GameTests
         play.Do("state", "jump 1");
         Assert.Contains("friendly 0: x -4.5", play.output.ToString());
         Assert.Contains("cannot read: jump 1", play.output.ToString());
+
+        // the line dragged from a squad shows the water corner under its end in blue
+        Play water = Play.With(new Mission().Corner(2.2f, 0.2f, 3).Friend(0, 0, 5).Enemy(10, 5, 3, 10));
+        water.TapSquad(0);
+        Vector3 from = water.game.camera.WorldToScreenPoint(new Vector3(0, 0, 0.3f));
+        Vector3 to = water.game.camera.WorldToScreenPoint(new Vector3(2.2f, 0, 0.2f));
+        for (int i = 0; i <= 10; i++)
+            water.scene.Frame(from + (to - from) * (i / 10f));
+        Assert.Equal(new Color(0, 0, .8f, 1), water.scene.Field<VectorLine>("selectionLine").color);
     }
 
     [Fact]
@@ -44,6 +53,31 @@ public class GameTests
         play.Do("press WinLoadButton");
         Assert.Equal("Hold the Castle", play.Text("gameTitleText"));
         Assert.Single(Object.FindObjectsOfType(typeof(GameObject)), g => ((GameObject)g).name == "m0");
+    }
+
+    [Fact]
+    public void FlagEndgamesCountEachFlagAndSquadOnce()
+    {
+        // flag count with only a flag type to go to (playerEndgameTo 2, type 1)
+        Play to = Play.With(new Mission().Set(8, 3).Set(9, 1).Friend(3, 0, 5).Flag(3, 0, 2).Enemy(10, 5, 3, 10));
+        to.WaitUntil(() => to.game.buttonDown == 3, 3);
+        Assert.DoesNotContain("error in", to.output.ToString());
+
+        // men at flags (goal 12) of a type that two flags have: 5 of 8 men at one of them
+        Play men = Play.With(new Mission().Set(7, 13).Set(8, 3).Set(13, 8).Friend(3, 0, 5).Friend(-5, 0, 3).Flag(3, 0, 2).Flag(-3, 3, 2).Enemy(10, 5, 3, 10));
+        men.Do("wait 2");
+        Assert.Equal(-1, men.game.endgame);
+        men.Do("toggle speedButton 1");
+        men.DragSquad(1, -3, 3);
+        men.WaitUntil(() => men.game.endgame == 1, 60);
+
+        // the enemy's: 5 men at one of two flags, then a castle that recruits while the goal is men at flags
+        Play enemy = Play.With(new Mission().Set(10, 13).Set(11, 3).Set(13, 8).Friend(-10, 5, 5).Enemy(3, 0, 5, 10, -1, 0, 1).Flag(3, 0, 2).Flag(-3, 3, 2));
+        enemy.Do("wait 2");
+        Assert.Equal(-1, enemy.game.endgame);
+        Play castle = Play.With(new Mission().Set(5, 90).Set(10, 13).Set(11, 3).Set(13, 6).Set(14, 3).Paint(10, 0, 0, 1, 1).Friend(-10, 5, 5).Enemy(0.5f, 0.5f, 5, 10, -1, 0, 1).Flag(5, -5, 2));
+        castle.WaitUntil(() => castle.game.enemySquadSize[0] == 8, 5);
+        Assert.Equal(-1, castle.game.endgame);
     }
 
     [Fact]

@@ -123,6 +123,7 @@ public class Mission
 {
     public string settings = "0,0,0,0,50,0,30,0,0,0,0,0,0,1,0,0";
     readonly char[] tiles = new string('!', 448).ToCharArray();
+    readonly char[] corners = new string(' ', 1792).ToCharArray();
     readonly List<string> friendly = new List<string>();
     readonly List<string> enemy = new List<string>();
     readonly List<string> flags = new List<string>();
@@ -142,6 +143,13 @@ public class Mission
         for (int x = x0; x < x1; x++)
             for (int z = z0; z < z1; z++)
                 tiles[x + 13 + (7 - z) * 28] = (char)(type + 32);
+        return this;
+    }
+
+    // the corner (a half tile) under the world point x, z
+    public Mission Corner(float x, float z, int type)
+    {
+        corners[(int)Math.Floor(26 + x * 2) + (int)Math.Floor(16 - z * 2) * 56] = (char)(type + 33);
         return this;
     }
 
@@ -171,7 +179,7 @@ public class Mission
     public void Save(string folder, string name)
     {
         Directory.CreateDirectory(folder);
-        List<string> lines = new List<string> { "AAoW v .5", settings, "none", "Tests", "\u0001", "!", new string(tiles), new string(' ', 1792), name };
+        List<string> lines = new List<string> { "AAoW v .5", settings, "none", "Tests", "\u0001", "!", new string(tiles), new string(corners), name };
         lines.Add((friendly.Count + 32) + "," + (enemy.Count + 32) + "," + (flags.Count + 32));
         lines.AddRange(friendly);
         lines.AddRange(enemy);

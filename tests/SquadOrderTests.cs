@@ -92,5 +92,12 @@ public class SquadOrderTests
         play.DragSquad(1, -1, -4);
         play.WaitUntil(() => play.game.friendlySquadZ[1] < z0 - 1, 30);
         Assert.Equal(z0, play.game.friendlySquadZ[0]);
+
+        // a leader regrouped away leaves its two others a group of their own
+        Play three = Ordering(new Mission().Friend(-2, 0, 5).Friend(-1, 0, 5).Friend(0, 0, 5).Friend(-2, 3, 5).Enemy(10, 5, 3, 10));
+        three.Do("press GroupButton", "drag " + three.At(-3, -1) + " " + three.At(1, 1));
+        three.TapSquad(3);
+        three.Do("press CheckSetUpSquad", "wait 0.5", "press GroupButton", "drag " + three.At(-2.5f, -0.5f) + " " + three.At(-1.5f, 3.5f));
+        Assert.Equal(new[] { 100, 100, 1, 0 }, three.scene.Field<int[]>("friendlySquadGroup")[..4]);
     }
 }
