@@ -885,7 +885,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 
             }
         }
-        if (n2 == 0) friendlySquadGroup[n1] = -1;
+        if (n2 == 0 && n1 != -1) friendlySquadGroup[n1] = -1;
     }
 
     //special in case grouped together and selected squad deleted or ungrouped

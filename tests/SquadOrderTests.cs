@@ -99,5 +99,18 @@ public class SquadOrderTests
         three.TapSquad(3);
         three.Do("press CheckSetUpSquad", "wait 0.5", "press GroupButton", "drag " + three.At(-2.5f, -0.5f) + " " + three.At(-1.5f, 3.5f));
         Assert.Equal(new[] { 100, 100, 1, 0 }, three.scene.Field<int[]>("friendlySquadGroup")[..4]);
+
+        // a leader left with no follower joins a new group
+        Play four = Ordering(new Mission().Friend(-8.5f, 1.2f, 5).Friend(-8.5f, -1.2f, 5).Friend(-8.5f, -3.6f, 5).Friend(-4.5f, 1.2f, 5).Enemy(10, 5, 3, 10));
+        four.Do("press GroupButton", "drag " + four.At(-9, -1.6f) + " " + four.At(-8, 1.6f));
+        four.TapSquad(2);
+        four.Do("press CheckSetUpSquad", "wait 0.5", "press GroupButton", "drag " + four.At(-9, -4) + " " + four.At(-8, -0.8f));
+        four.TapSquad(3);
+        four.Do("press CheckSetUpSquad", "wait 0.5", "press GroupButton", "drag " + four.At(-9, 0.8f) + " " + four.At(-4, 1.6f));
+        Assert.Equal(new[] { 100, 100, 1, 0 }, four.scene.Field<int[]>("friendlySquadGroup")[..4]);
+        four.Do("toggle speedButton 1");
+        four.DragSquad(3, -4.5f, 4);
+        four.WaitUntil(() => four.game.friendlySquadZ[0] > 2 && four.game.friendlySquadZ[3] > 2, 30);
+        Assert.DoesNotContain("error", four.output.ToString());
     }
 }
