@@ -8,62 +8,54 @@ public partial class EditorGUIScript : MonoBehaviour
 		aVec = camera.ScreenToWorldPoint(new Vector3(cameraMaxX.x, 0, camera.nearClipPlane));
 		if(aVec.x > 15)
 		{
-			float moveX;
-			Vector3 temp;
-			moveX = camera.transform.position.x - (aVec.x - 15);
-			temp = camera.transform.position;
-			temp.x = moveX;
-			camera.transform.position = temp;
+			Vector3 cameraPos;
+			cameraPos = camera.transform.position;
+			cameraPos.x = camera.transform.position.x - (aVec.x - 15);
+			camera.transform.position = cameraPos;
 		}
 		aVec = camera.ScreenToWorldPoint(new Vector3(cameraMinX.x, 0, camera.nearClipPlane));
 		if(aVec.x < -13)
 		{
-			float moveX2;
-			Vector3 temp2;
-			moveX2 = camera.transform.position.x - (aVec.x + 13);
-			temp2 = camera.transform.position;
-			temp2.x = moveX2;
-			camera.transform.position = temp2;
+			Vector3 cameraPos;
+			cameraPos = camera.transform.position;
+			cameraPos.x = camera.transform.position.x - (aVec.x + 13);
+			camera.transform.position = cameraPos;
 		}
 		aVec = camera.ScreenToWorldPoint(new Vector3(0, cameraMaxZ.y, camera.nearClipPlane));
 		if(aVec.z > 7.9f)
 		{   
-			float moveZ;
-			Vector3 temp3;
-			moveZ = camera.transform.position.z - (aVec.z - 7.9f);
-			temp3 = camera.transform.position;
-			temp3.z = moveZ;
-			camera.transform.position = temp3;
+			Vector3 cameraPos;
+			cameraPos = camera.transform.position;
+			cameraPos.z = camera.transform.position.z - (aVec.z - 7.9f);
+			camera.transform.position = cameraPos;
 		}
 		aVec = camera.ScreenToWorldPoint(new Vector3(0, cameraMinZ.y, camera.nearClipPlane));
 		if(aVec.z < -8)
 		{                
-			float moveZ2;
-			Vector3 temp4;
-			moveZ2 = camera.transform.position.z - (aVec.z + 8);
-			temp4 = camera.transform.position;
-			temp4.z = moveZ2;
-			camera.transform.position = temp4;
+			Vector3 cameraPos;
+			cameraPos = camera.transform.position;
+			cameraPos.z = camera.transform.position.z - (aVec.z + 8);
+			camera.transform.position = cameraPos;
 		} 
 	}
 	
 	public virtual void CheckSetUpSquad ()
 	{
-		int temp;
-		temp = ClickedOnSquad();
-		if(temp == -1)
+		int clickedSquad;
+		clickedSquad = ClickedOnSquad();
+		if(clickedSquad == -1)
 			return;
 		SetupSquad();
 	}
 	
 	public virtual void CheckSelectSquad ()
 	{
-		int temp;
+		int clickedSquad;
 		float dist;
-		temp = ClickedOnSquad();
-		if(temp == -1)
+		clickedSquad = ClickedOnSquad();
+		if(clickedSquad == -1)
 			return;
-		newSelectedSquad = temp;
+		newSelectedSquad = clickedSquad;
 		if(dragX == -400)
 		{
 	    	p = camera.ScreenToWorldPoint(new Vector3(mPosX, mPosY, camera.nearClipPlane));
@@ -338,7 +330,7 @@ public partial class EditorGUIScript : MonoBehaviour
 			squadZ = friendlySquadZ[selectedSquad];
 			squadX += 13;
 			squadZ = -(squadZ - 8);
-			x = (int)(Mathf.Floor(squadX * 3) + (Mathf.Floor(squadZ * 3) * 84));
+			x = (int)(Mathf.Floor(squadX * 3) + (Mathf.Floor(squadZ * 3) * mapWidth));
 			if(ShortPath(selectedSquad, dx, dz) == 0)
 			{
 				retVal = pathScript.FindPath(x, retVal);
@@ -356,7 +348,7 @@ public partial class EditorGUIScript : MonoBehaviour
 	public virtual void MoveSquads (float ts)
 	{
 		int x;
-		int p;
+		int startPos;
 		float res;
 		float timeScale;
 		float dx;
@@ -366,7 +358,7 @@ public partial class EditorGUIScript : MonoBehaviour
 		{
 			if(deletedFriendlySquads[x] != 0 || friendlyFightList[x] != -1)
 				continue;
-			p = x * 252;
+			startPos = x * 252;
 			if(friendlySquadPathPosition[x] > -1)
 			{
 				res = 1;
@@ -418,7 +410,7 @@ public partial class EditorGUIScript : MonoBehaviour
 					{
 						friendlySquadStartX[x] = friendlySquadEndX[x];
 						friendlySquadStartZ[x] = friendlySquadEndZ[x];
-						res = friendlySquadPaths[p + friendlySquadPathPosition[x]];
+						res = friendlySquadPaths[startPos + friendlySquadPathPosition[x]];
 						friendlySquadEndX[x] = (res % mapWidth) / 3 - 12.85f;
 						friendlySquadEndZ[x] = 7.86f - Mathf.Floor(res / mapWidth) / 3;
 						AdjustSquadAngleSpeed(x);
@@ -433,7 +425,7 @@ public partial class EditorGUIScript : MonoBehaviour
 		{
 			if(deletedEnemySquads[x] != 0)
 				continue;
-			p = x * 252;
+			startPos = x * 252;
 			if(enemySquadPathPosition[x] > -1)
 			{
 				res = 1;
@@ -484,7 +476,7 @@ public partial class EditorGUIScript : MonoBehaviour
 					{
 						enemySquadStartX[x] = enemySquadEndX[x];
 						enemySquadStartZ[x] = enemySquadEndZ[x];
-						res = enemySquadPaths[p + enemySquadPathPosition[x]];
+						res = enemySquadPaths[startPos + enemySquadPathPosition[x]];
 						enemySquadEndX[x] = (res % mapWidth) / 3 - 12.85f;
 						enemySquadEndZ[x] = 7.86f - Mathf.Floor(res / mapWidth) / 3;
 						AdjustSquadAngleSpeed(x + 100);
@@ -502,8 +494,8 @@ public partial class EditorGUIScript : MonoBehaviour
 		int x;
 		int xx;
 		int y;
-		float xxx;
-		float yyy;
+		float flagOffsetX;
+		float flagOffsetZ;
 		GameObject aFlag;
 		flagCheckTimer += Time.deltaTime * ts;
 		if(flagCheckTimer > 0.5f)
@@ -553,19 +545,19 @@ public partial class EditorGUIScript : MonoBehaviour
 					{
 						aFlag = GameObject.Find("m"+y);
 						aFlag.transform.parent = friendlyObject[x].transform;
-						xxx = -0.02f;
-						yyy = 1;
+						flagOffsetX = -0.02f;
+						flagOffsetZ = 1;
 						if(flagType[y] == 4)
 						{
-							xxx += 0.36f;
-							yyy += 0.25f;
+							flagOffsetX += 0.36f;
+							flagOffsetZ += 0.25f;
 						}
 						if(flagType[y] == 5)
 						{
-							xxx += 0.16f;
-							yyy -= 0.12f;
+							flagOffsetX += 0.16f;
+							flagOffsetZ -= 0.12f;
 						}
-						aFlag.transform.localPosition = new Vector3(xxx, 1.535f, yyy);
+						aFlag.transform.localPosition = new Vector3(flagOffsetX, 1.535f, flagOffsetZ);
 						aFlag.transform.localScale = new Vector3(0.7f, 1, 0.7f);
 						friendlySquadFlagAttach[x] = y;
 					}
@@ -609,19 +601,19 @@ public partial class EditorGUIScript : MonoBehaviour
 					{
 						aFlag = GameObject.Find("m"+y);
 						aFlag.transform.parent = enemyObject[x].transform;
-						xxx = -0.02f;
-						yyy = 1;
+						flagOffsetX = -0.02f;
+						flagOffsetZ = 1;
 						if(flagType[y] == 4)
 						{
-							xxx += 0.36f;
-							yyy += 0.25f;
+							flagOffsetX += 0.36f;
+							flagOffsetZ += 0.25f;
 						}
 						if(flagType[y] == 5)
 						{
-							xxx += 0.16f;
-							yyy -= 0.12f;
+							flagOffsetX += 0.16f;
+							flagOffsetZ -= 0.12f;
 						}
-						aFlag.transform.localPosition = new Vector3(xxx, 1.535f, yyy);
+						aFlag.transform.localPosition = new Vector3(flagOffsetX, 1.535f, flagOffsetZ);
 						aFlag.transform.localScale = new Vector3(0.7f, 1, 0.7f);
 						enemySquadFlagAttach[x] = y;
 					}
@@ -705,7 +697,7 @@ public partial class EditorGUIScript : MonoBehaviour
 		}
 	}
 	
-	public virtual void AddToFriendlyFlagsCount (int f, int x)
+	public virtual void AddToFriendlyFlagsCount (int f, int allowRepeat)
 	{
 		int p;
 		for (p = 0; p < 40; p++)
@@ -715,12 +707,12 @@ public partial class EditorGUIScript : MonoBehaviour
 				friendlyFlagsCount[p] = f;
 				break;
 			}
-			if(friendlyFlagsCount[p] == f && x == 0)
+			if(friendlyFlagsCount[p] == f && allowRepeat == 0)
 				return;
 		}
 	}
 	
-	public virtual void AddToEnemyFlagsCount (int f, int x)
+	public virtual void AddToEnemyFlagsCount (int f, int allowRepeat)
 	{
 		int p;
 		for (p = 0; p < 40; p++)
@@ -730,12 +722,12 @@ public partial class EditorGUIScript : MonoBehaviour
 				enemyFlagsCount[p] = f;
 				break;
 			}
-			if(enemyFlagsCount[p] == f && x == 0)
+			if(enemyFlagsCount[p] == f && allowRepeat == 0)
 				return;
 		}
 	}
 	
-	public virtual void AddToFriendlyGoalsCount (int f, int x)
+	public virtual void AddToFriendlyGoalsCount (int f, int allowRepeat)
 	{
 		int p;
 		for (p = 0; p < 40; p++)
@@ -745,12 +737,12 @@ public partial class EditorGUIScript : MonoBehaviour
 				friendlyGoalsCount[p] = f;
 				break;
 			}
-			if(friendlyGoalsCount[p] == f && x == 0)
+			if(friendlyGoalsCount[p] == f && allowRepeat == 0)
 				return;
 		}
 	}
 	
-	public virtual void AddToEnemyGoalsCount (int f, int x)
+	public virtual void AddToEnemyGoalsCount (int f, int allowRepeat)
 	{
 		int p;
 		for (p = 0; p < 40; p++)
@@ -760,7 +752,7 @@ public partial class EditorGUIScript : MonoBehaviour
 				enemyGoalsCount[p] = f;
 				break;
 			}
-			if(enemyGoalsCount[p] == f && x == 0)
+			if(enemyGoalsCount[p] == f && allowRepeat == 0)
 				return;
 		}
 	}

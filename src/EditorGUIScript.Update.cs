@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityScript.Lang;
 public partial class EditorGUIScript : MonoBehaviour{
 	public virtual void  Update (){
-		int  enemySquadNumber;
+		int  savedSelectedSquad;
 		int  i;
 		int  j;
 		int  m;
@@ -42,17 +42,17 @@ public partial class EditorGUIScript : MonoBehaviour{
 		
 		if(buttonDown == 20){
 			buttonDown=7;
-			Vector3 temp20=downloadPanel.transform.position;
-			temp20.x = -126;
-			downloadPanel.transform.position=temp20;
+			Vector3 downloadPanelPos=downloadPanel.transform.position;
+			downloadPanelPos.x = -126;
+			downloadPanel.transform.position=downloadPanelPos;
 		}
 		
 		if (buttonDown == 6) PlayGameButton();
 		
 		if (buttonDown > 12 && buttonDown < 16) downloadCampaigns ();
 		else {
-			squadMoveTimer+=Time.deltaTime;   // SMELL - USED FOR UI TIMERS
-			tapTimer += Time.deltaTime; // SMELL - USED FOR UI TIMERS
+			squadMoveTimer+=Time.deltaTime;
+			tapTimer += Time.deltaTime;
 		
 			while(squadMoveTimer >.04f){
 				squadMoveTimer-=.04f;
@@ -98,14 +98,14 @@ public partial class EditorGUIScript : MonoBehaviour{
 				}
 				if(i!=-1){
 					buttonDown=-1;
-					Vector3 temp21=moveTextPanel.transform.position;
-					temp21.z = - 19;
-					moveTextPanel.transform.position=temp21;
+					Vector3 moveTextPanelPos=moveTextPanel.transform.position;
+					moveTextPanelPos.z = - 19;
+					moveTextPanel.transform.position=moveTextPanelPos;
 					ShowBottomButtons();
 				}
 			} else {
 				//  Group move
-				enemySquadNumber=selectedSquad;
+				savedSelectedSquad=selectedSquad;
 				if(friendlySquadGroup[selectedSquad]==100) j=selectedSquad;  //  Map group is 100
 				else j=friendlySquadGroup[selectedSquad];
 				
@@ -129,12 +129,12 @@ public partial class EditorGUIScript : MonoBehaviour{
 					}
 					ShowGroupPaths(j);
 					buttonDown=-1;   // Keep expanded menu up.
-					Vector3 temp22=moveTextPanel.transform.position;
-					temp22.z = - 19;
-					moveTextPanel.transform.position=temp22;
+					Vector3 moveTextPanelPos=moveTextPanel.transform.position;
+					moveTextPanelPos.z = - 19;
+					moveTextPanel.transform.position=moveTextPanelPos;
 					ShowBottomButtons();
 				}
-				selectedSquad=enemySquadNumber;
+				selectedSquad=savedSelectedSquad;
 			}
 			
 			dragX=-400;
@@ -165,27 +165,27 @@ public partial class EditorGUIScript : MonoBehaviour{
 				if(newX>camera.transform.position.x){
 					moveTo=camera.ScreenToWorldPoint(new Vector3(cameraMaxX.x, 0, camera.nearClipPlane));  // Get current position
 					if(moveTo.x<15){
-						Vector3 temp23=camera.transform.position;
-						temp23.x = newX;
-						camera.transform.position=temp23;
+						Vector3 cameraPos=camera.transform.position;
+						cameraPos.x = newX;
+						camera.transform.position=cameraPos;
 						moveTo=camera.ScreenToWorldPoint(new Vector3(cameraMaxX.x, 0, camera.nearClipPlane));  // Get current position
 						if(moveTo.x>15){  // Is camera position off the edge? Back off
-							Vector3 temp24=camera.transform.position;
-							temp24.x =camera.transform.position.x - (moveTo.x-15);
-							camera.transform.position=temp24;
+							Vector3 backOffPos=camera.transform.position;
+							backOffPos.x =camera.transform.position.x - (moveTo.x-15);
+							camera.transform.position=backOffPos;
 						}
 					}
 				} else {
 					moveTo=camera.ScreenToWorldPoint(new Vector3(cameraMinX.x, 0, camera.nearClipPlane));
 					if(moveTo.x>-13){
-						Vector3 temp25=camera.transform.position;
-						temp25.x = newX;
-						camera.transform.position=temp25;
+						Vector3 cameraPos=camera.transform.position;
+						cameraPos.x = newX;
+						camera.transform.position=cameraPos;
 						moveTo=camera.ScreenToWorldPoint(new Vector3(cameraMinX.x, 0, camera.nearClipPlane));
 						if(moveTo.x<-13){
-							Vector3 temp26=camera.transform.position;
-							temp26.x =camera.transform.position.x - (moveTo.x+13);
-							camera.transform.position=temp26;
+							Vector3 backOffPos=camera.transform.position;
+							backOffPos.x =camera.transform.position.x - (moveTo.x+13);
+							camera.transform.position=backOffPos;
 						}
 					}
 				}
@@ -193,28 +193,28 @@ public partial class EditorGUIScript : MonoBehaviour{
 				if(newZ>camera.transform.position.z){
 					moveTo=camera.ScreenToWorldPoint(new Vector3(0, cameraMaxZ.y, camera.nearClipPlane));
 					if(moveTo.z<7.9f){
-						Vector3 temp27=camera.transform.position;
-						temp27.z = newZ;
-						camera.transform.position=temp27;
+						Vector3 cameraPos=camera.transform.position;
+						cameraPos.z = newZ;
+						camera.transform.position=cameraPos;
 						moveTo=camera.ScreenToWorldPoint(new Vector3(0, cameraMaxZ.y, camera.nearClipPlane));
 						if(moveTo.z>7.9f){
-							Vector3 temp28=camera.transform.position;
-							temp28.z =camera.transform.position.z - (moveTo.z-7.9f);
-							camera.transform.position=temp28;
+							Vector3 backOffPos=camera.transform.position;
+							backOffPos.z =camera.transform.position.z - (moveTo.z-7.9f);
+							camera.transform.position=backOffPos;
 						}
 					}
 				} else {
 					moveTo=camera.ScreenToWorldPoint(new Vector3(0, cameraMinZ.y, camera.nearClipPlane));
 					if(moveTo.z>-8){
-						Vector3 temp29=camera.transform.position;
-						temp29.z = newZ;
-						camera.transform.position=temp29;
+						Vector3 cameraPos=camera.transform.position;
+						cameraPos.z = newZ;
+						camera.transform.position=cameraPos;
 					}
 					moveTo=camera.ScreenToWorldPoint(new Vector3(0, cameraMinZ.y, camera.nearClipPlane));
 					if(moveTo.z<-8){
-						Vector3 temp30=camera.transform.position;
-						temp30.z =camera.transform.position.z - (moveTo.z+8);
-						camera.transform.position=temp30;
+						Vector3 backOffPos=camera.transform.position;
+						backOffPos.z =camera.transform.position.z - (moveTo.z+8);
+						camera.transform.position=backOffPos;
 					}
 				}
 				p=uiCamera.ScreenToWorldPoint(new Vector3(mPosX, mPosY, uiCamera.nearClipPlane));  // Get current position
@@ -253,9 +253,9 @@ public partial class EditorGUIScript : MonoBehaviour{
 				camera.orthographicSize = newZ;
 
 				if(c>lastZoomZ && newZ>aspectSize[gameAspect]/3){
-					Vector3 temp31=camera.transform.position;
-					temp31.x =camera.transform.position.x + (zoomCenterX-screenCenterX)* (c - lastZoomZ) * Time.deltaTime *.05f;
-					camera.transform.position=temp31;
+					Vector3 cameraPos=camera.transform.position;
+					cameraPos.x =camera.transform.position.x + (zoomCenterX-screenCenterX)* (c - lastZoomZ) * Time.deltaTime *.05f;
+					camera.transform.position=cameraPos;
 					lastZoomZ=c;
 				}
 				else c=lastZoomZ;
@@ -301,24 +301,24 @@ public partial class EditorGUIScript : MonoBehaviour{
 				newMove.x= cameraMaxX.x *.15f;
 				newMove.z= Screen.height *.15f;
 				if(mPosX>cameraMaxX.x - newMove.x){
-					Vector3 temp32=camera.transform.position;
-					temp32.x += scrollSpeed * Time.deltaTime;
-					camera.transform.position=temp32;
+					Vector3 cameraPos=camera.transform.position;
+					cameraPos.x += scrollSpeed * Time.deltaTime;
+					camera.transform.position=cameraPos;
 				}
 				if(mPosX<cameraMinX.x + newMove.x){
-					Vector3 temp33=camera.transform.position;
-					temp33.x -= scrollSpeed * Time.deltaTime;
-					camera.transform.position=temp33;
+					Vector3 cameraPos=camera.transform.position;
+					cameraPos.x -= scrollSpeed * Time.deltaTime;
+					camera.transform.position=cameraPos;
 				}
 				if(mPosY>cameraMaxZ.y - newMove.z){
-					Vector3 temp34=camera.transform.position;
-					temp34.z += scrollSpeed * Time.deltaTime;
-					camera.transform.position=temp34;
+					Vector3 cameraPos=camera.transform.position;
+					cameraPos.z += scrollSpeed * Time.deltaTime;
+					camera.transform.position=cameraPos;
 				}
 				if(mPosY<cameraMinZ.y + newMove.z){
-					Vector3 temp35=camera.transform.position;
-					temp35.z -= scrollSpeed * Time.deltaTime;
-					camera.transform.position=temp35;
+					Vector3 cameraPos=camera.transform.position;
+					cameraPos.z -= scrollSpeed * Time.deltaTime;
+					camera.transform.position=cameraPos;
 				}
 				
 				FixScroll();
@@ -365,9 +365,9 @@ public partial class EditorGUIScript : MonoBehaviour{
 				RestoreSquadColors();
 				
 				NewGroup();
-				Vector3 temp36=groupTextPanel.transform.position;
-				temp36.z = - 19;
-				groupTextPanel.transform.position=temp36;
+				Vector3 groupTextPanelPos=groupTextPanel.transform.position;
+				groupTextPanelPos.z = - 19;
+				groupTextPanel.transform.position=groupTextPanelPos;
 				ShowBottomButtons();
 			}
 		}
@@ -387,9 +387,9 @@ public partial class EditorGUIScript : MonoBehaviour{
 		if(iapLoaded==2){
 			if(((GoogleIABEventListener)(googleScript.GetComponent(typeof(GoogleIABEventListener)))).iapTrigger==1){
 				// Now that you have the license, update availability for campaigns.
-				Vector3 temp37=storeButton.transform.localPosition;
-				temp37.z = - 6.57f;
-				storeButton.transform.localPosition=temp37;
+				Vector3 storeButtonPos=storeButton.transform.localPosition;
+				storeButtonPos.z = - 6.57f;
+				storeButton.transform.localPosition=storeButtonPos;
 				iapLoaded=3;
 				CheckUpdateCampaigns();
 			}
@@ -398,9 +398,9 @@ public partial class EditorGUIScript : MonoBehaviour{
 		if(buttonDown==60){  //  After click on download button, before prompt.  Wait Loop.
 			if(((GoogleIABEventListener)(googleScript.GetComponent(typeof(GoogleIABEventListener)))).eventTrigger==2){
 				Alert ("Cannot Connect. Please try later.");
-				Vector3 temp38=downloadPanel.transform.position;
-				temp38.x = -126;
-				downloadPanel.transform.position=temp38;
+				Vector3 downloadPanelPos=downloadPanel.transform.position;
+				downloadPanelPos.x = -126;
+				downloadPanel.transform.position=downloadPanelPos;
 				downloadText.Text="Downloading campaigns please wait";
 				buttonDown=7;
 			} else if(((GoogleIABEventListener)(googleScript.GetComponent(typeof(GoogleIABEventListener)))).eventTrigger==1){ //  Connected and all is well.
@@ -414,9 +414,9 @@ public partial class EditorGUIScript : MonoBehaviour{
 				downloadTimer+=Time.deltaTime;
 				if(downloadTimer>30){
 					Alert ("Cannot Connect. Please try later.");
-					Vector3 temp39=downloadPanel.transform.position;
-					temp39.x = -126;
-					downloadPanel.transform.position=temp39;
+					Vector3 downloadPanelPos=downloadPanel.transform.position;
+					downloadPanelPos.x = -126;
+					downloadPanel.transform.position=downloadPanelPos;
 					downloadText.Text="Downloading campaigns please wait";
 					buttonDown=7;
 				}
@@ -430,15 +430,15 @@ public partial class EditorGUIScript : MonoBehaviour{
 			
 				if(((GoogleIABEventListener)(googleScript.GetComponent(typeof(GoogleIABEventListener)))).eventMessage.Contains("canceled")) Alert("Order Canceled");
 				else Alert("Not able to complete the transaction: Please try later.");
-				Vector3 temp40=downloadPanel.transform.position;
-				temp40.x = -126;
-				downloadPanel.transform.position=temp40;
+				Vector3 downloadPanelPos=downloadPanel.transform.position;
+				downloadPanelPos.x = -126;
+				downloadPanel.transform.position=downloadPanelPos;
 				downloadText.Text="Downloading campaigns please wait";
 				buttonDown=7;
 			} else if(((GoogleIABEventListener)(googleScript.GetComponent(typeof(GoogleIABEventListener)))).eventTrigger==1){ //  Connected and all is well.
-				Vector3 temp41=downloadPanel.transform.position;
-				temp41.x = -126;
-				downloadPanel.transform.position=temp41;
+				Vector3 downloadPanelPos=downloadPanel.transform.position;
+				downloadPanelPos.x = -126;
+				downloadPanel.transform.position=downloadPanelPos;
 				DownloadPurchase();  // Download the campaigns from the server and unzip.
 				downloadTimer = 0;
 			}
@@ -470,9 +470,9 @@ public partial class EditorGUIScript : MonoBehaviour{
 		}
 
 		if(buttonDown == 12 && inputFirstDown()){  // If you touch a GAME start screen
-			Vector3 temp42=quotePanel.transform.localPosition;
-			temp42.z = 40;  // move it off the screen
-			quotePanel.transform.localPosition=temp42;
+			Vector3 quotePanelPos=quotePanel.transform.localPosition;
+			quotePanelPos.z = 40;  // move it off the screen
+			quotePanel.transform.localPosition=quotePanelPos;
 			if(playerSight>92) fogScript.RemoveFog ();
 			else fogScript.UpdateFog (0);
 			buttonDown=-1;
