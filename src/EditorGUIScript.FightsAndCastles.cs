@@ -434,8 +434,8 @@ public partial class EditorGUIScript : MonoBehaviour
                         c = this.conditionTimer / 2;
                         // if there is another friendly squad in the neighboring zone, condition damage is doubled
                         if (tileData[j + 1] == 8 || tileData[j + 1] == 9 || tileData[j - 1] == 8 || tileData[j - 1] == 9
-                            || tileData[j + 28] == 8 || tileData[j + 28] == 9 || tileData[j - 28] == 8
-                            || tileData[j - 28] == 9)
+                            || tileData[j + tilesX] == 8 || tileData[j + tilesX] == 9 || tileData[j - tilesX] == 8
+                            || tileData[j - tilesX] == 9)
                             c *= 2;
                         //check if enemy is in a siege, if in range or previously sieged, faster condition lose
                         if ((EnemySiege(j) || (oldSiegeData[j] == 2 && IsEnemySquadInSquare(j) != -1)))
@@ -517,8 +517,8 @@ public partial class EditorGUIScript : MonoBehaviour
                         c = 5;
                         // if there is another squad in the neighboring zone, condition gain is raised
                         if (tileData[j + 1] == 8 || tileData[j + 1] == 9 || tileData[j - 1] == 8 || tileData[j - 1] == 9
-                            || tileData[j + 28] == 8 || tileData[j + 28] == 9 || tileData[j - 28] == 8
-                            || tileData[j - 28] == 9)
+                            || tileData[j + tilesX] == 8 || tileData[j + tilesX] == 9 || tileData[j - tilesX] == 8
+                            || tileData[j - tilesX] == 9)
                             c = 20;
                         //check if enemy is in a siege, if in range or previously sieged, faster condition lose
                         if ((FriendlySiege(j) || (oldSiegeData[j] == 1 && IsFriendlySquadInSquare(j) != -1)))
@@ -704,10 +704,10 @@ public partial class EditorGUIScript : MonoBehaviour
         int j;
         int k;
         int tileReturn;
-        float tempSize;
-        float tempHeight;
-        float tempRotation = 0;
-        GameObject temple = null;
+        float squadX;
+        float squadZ;
+        float squadScale = 0;
+        GameObject squadObject = null;
 
         if (this.recruitTimer == 0)
             return;
@@ -764,14 +764,14 @@ public partial class EditorGUIScript : MonoBehaviour
                     j = numFriendlySquads;
                     numFriendlySquads++;
 
-                    tempSize = tileReturn % tilesX + tilesStartX - 0.8f;
-                    tempSize += Random.value * 0.6f;
-                    tempHeight = tilesStartZ - tileReturn / tilesX - 0.8f;
-                    tempHeight += Random.value * 0.6f;
+                    squadX = tileReturn % tilesX + tilesStartX - 0.8f;
+                    squadX += Random.value * 0.6f;
+                    squadZ = tilesStartZ - tileReturn / tilesX - 0.8f;
+                    squadZ += Random.value * 0.6f;
 
                     this.numFriendlyMen += 1;
-                    this.friendlySquadX[j] = tempSize;
-                    this.friendlySquadZ[j] = tempHeight;
+                    this.friendlySquadX[j] = squadX;
+                    this.friendlySquadZ[j] = squadZ;
                     this.friendlySquadSize[j] = 1;
                     this.friendlySquadCondition[j] = 100;
                     this.friendlySquadFlagAttach[j] = -1;
@@ -782,22 +782,22 @@ public partial class EditorGUIScript : MonoBehaviour
                     this.friendlyDeleteManTimer[j] = 0;
                     this.friendlyFightList[j] = -1;
 
-                    temple = ((GameObject)Instantiate(squadPrefab));
-                    friendlyObject[j] = temple;
+                    squadObject = ((GameObject)Instantiate(squadPrefab));
+                    friendlyObject[j] = squadObject;
 
-                    temple.name = "f" + j;
+                    squadObject.name = "f" + j;
 
-                    tempRotation = 100 + friendlySquadSize[j] * 2.5f;
-                    tempRotation /= 100;
-                    temple.transform.position = new Vector3 (tempSize, 
-                                                            0.03f + (8 - tempHeight)/16,
-                                                            tempHeight);
-                    temple.transform.localScale = new Vector3 (tempRotation, 1, tempRotation);
-                    temple.renderer.material = pieces; //using the common texture assignment technique
+                    squadScale = 100 + friendlySquadSize[j] * 2.5f;
+                    squadScale /= 100;
+                    squadObject.transform.position = new Vector3 (squadX, 
+                                                            0.03f + (8 - squadZ)/16,
+                                                            squadZ);
+                    squadObject.transform.localScale = new Vector3 (squadScale, 1, squadScale);
+                    squadObject.renderer.material = pieces; //using the common texture assignment technique
 
-                    temple.renderer.material.SetTextureScale ("_MainTex", new Vector2 (1.25f, 1.25f));
+                    squadObject.renderer.material.SetTextureScale ("_MainTex", new Vector2 (1.25f, 1.25f));
 
-                    temple.renderer.material.SetTextureOffset ("_MainTex", new Vector2 (this.friendU[0], this.friendV[0]));
+                    squadObject.renderer.material.SetTextureOffset ("_MainTex", new Vector2 (this.friendU[0], this.friendV[0]));
 
                     j = 1;
                     this.castleCount[tileReturn]--;
@@ -842,14 +842,14 @@ public partial class EditorGUIScript : MonoBehaviour
                     j = this.numEnemySquads;
                     numEnemySquads += 1;
 
-                    tempSize = tileReturn % tilesX + tilesStartX - 0.8f;
-                    tempSize += Random.value * 0.6f;
-                    tempHeight = tilesStartZ - tileReturn / tilesX - 0.8f;
-                    tempHeight += Random.value * 0.6f;
+                    squadX = tileReturn % tilesX + tilesStartX - 0.8f;
+                    squadX += Random.value * 0.6f;
+                    squadZ = tilesStartZ - tileReturn / tilesX - 0.8f;
+                    squadZ += Random.value * 0.6f;
 
                     this.numEnemyMen += 1;
-                    this.enemySquadX[j] = tempSize;
-                    this.enemySquadZ[j] = tempHeight;
+                    this.enemySquadX[j] = squadX;
+                    this.enemySquadZ[j] = squadZ;
                     this.enemySquadSize[j] = 1;
                     this.enemySquadCondition[j] = 100;
                     this.enemyResting[j] = 0;
@@ -868,20 +868,20 @@ public partial class EditorGUIScript : MonoBehaviour
                     this.aiScript.goal[j] = -1;
                     this.aiScript.goalType[j] = 0;
 
-                    temple = ((GameObject)Instantiate(squadPrefab));
-                    this.enemyObject[j] = temple;
-                    temple.name = "e" + j;
+                    squadObject = ((GameObject)Instantiate(squadPrefab));
+                    this.enemyObject[j] = squadObject;
+                    squadObject.name = "e" + j;
 
-                    tempRotation = 100 + this.enemySquadSize[j] * 2.5f;
-                    tempRotation /= 100;
-                    temple.transform.position = new Vector3 (tempSize,
-                                                            0.03f + (8 - tempHeight)/16,
-                                                            tempHeight);
-                    temple.transform.localScale = new Vector3 (tempRotation, 1, tempRotation);
-                    temple.renderer.material = pieces; //using the common texture assignment technique
+                    squadScale = 100 + this.enemySquadSize[j] * 2.5f;
+                    squadScale /= 100;
+                    squadObject.transform.position = new Vector3 (squadX,
+                                                            0.03f + (8 - squadZ)/16,
+                                                            squadZ);
+                    squadObject.transform.localScale = new Vector3 (squadScale, 1, squadScale);
+                    squadObject.renderer.material = pieces; //using the common texture assignment technique
 
-                    temple.renderer.material.SetTextureScale ("_MainTex", new Vector2 (1.25f, 1.25f));
-                    temple.renderer.material.SetTextureOffset ("_MainTex", new Vector2 (this.enemyU[0], this.enemyV[0]));
+                    squadObject.renderer.material.SetTextureScale ("_MainTex", new Vector2 (1.25f, 1.25f));
+                    squadObject.renderer.material.SetTextureOffset ("_MainTex", new Vector2 (this.enemyU[0], this.enemyV[0]));
 
                     this.castleCount[tileReturn]--;
                 }
@@ -915,7 +915,7 @@ public partial class EditorGUIScript : MonoBehaviour
 
     public virtual void DeleteManFromSquad(int n)
     {
-        float tempRotation;
+        float squadScale;
         int k;
         if (n < 100)
         {
@@ -938,9 +938,9 @@ public partial class EditorGUIScript : MonoBehaviour
                 this.friendlyDeleteManTimer[n] = 0.4f;
 
 
-                tempRotation = 100 + friendlySquadSize[n] * 2.5f;
-                tempRotation /= 100;
-                friendlyObject[n].transform.localScale = new Vector3 (tempRotation, 1, tempRotation);
+                squadScale = 100 + friendlySquadSize[n] * 2.5f;
+                squadScale /= 100;
+                friendlyObject[n].transform.localScale = new Vector3 (squadScale, 1, squadScale);
 
             }
         }
@@ -961,9 +961,9 @@ public partial class EditorGUIScript : MonoBehaviour
                 this.enemyDeleteManTimer[k] = 0.4f;
 
 
-                tempRotation = 100 + enemySquadSize[k] * 2.5f;
-                tempRotation /= 100;
-                enemyObject[k].transform.localScale = new Vector3 (tempRotation, 1, tempRotation);
+                squadScale = 100 + enemySquadSize[k] * 2.5f;
+                squadScale /= 100;
+                enemyObject[k].transform.localScale = new Vector3 (squadScale, 1, squadScale);
             }
         }
 

@@ -36,19 +36,16 @@ public virtual void  DeleteSquad ( int  n  )  {
 				HideFightPanel();
 
 				// hide squad size bar
-									int squadSizeBox_local_position_z = -19;
 									Vector3 squadSizeBox_new_local_position = squadSizeText.transform.localPosition;
-									squadSizeBox_new_local_position.z = squadSizeBox_local_position_z;
+									squadSizeBox_new_local_position.z = -19;
 									squadSizeText.transform.localPosition = squadSizeBox_new_local_position;
 
-									int squadSizeNumber_local_position_z = -19;
 									Vector3 squadSizeNumber_new_local_position = squadSizeNumber.transform.localPosition;
-									squadSizeNumber_new_local_position.z = squadSizeNumber_local_position_z;
+									squadSizeNumber_new_local_position.z = -19;
 									squadSizeNumber.transform.localPosition = squadSizeNumber_new_local_position;
 
-									int squadConditionBar_local_position_z = -19;
 									Vector3 squadConditionBar_new_local_position = squadConditionBar.transform.localPosition;
-									squadConditionBar_new_local_position.z = squadConditionBar_local_position_z;
+									squadConditionBar_new_local_position.z = -19;
 									squadConditionBar.transform.localPosition = squadConditionBar_new_local_position;
 			}
 		}
@@ -129,7 +126,7 @@ public virtual void  DeleteSquad ( int  n  )  {
 				StopBattle(friendlyFightList[n]);
 
 				if (endgame==-1)
-					soundEffects.PlayOneShot((AudioClip) MusicList[4]);
+					soundEffects.PlayOneShot(MusicList[4]);
 			}
 
 			//delete squad
@@ -222,7 +219,7 @@ public virtual void  DeleteSquad ( int  n  )  {
 				StopBattle(enemyFightList[n]);
 
 				if (endgame==-1)
-					soundEffects.PlayOneShot((AudioClip) MusicList[3]);
+					soundEffects.PlayOneShot(MusicList[3]);
 			}
 
 			//delete squad
@@ -404,16 +401,16 @@ public virtual void  UpdateDeleteMan (   )  {
 		}
 }
 public virtual int  ShortPath ( int  squadNum  ,  float  x  ,  float  z  )  {
-		float dXA;
-		float dZA;
+		float squadX;
+		float squadZ;
 
-		dXA=friendlySquadX[squadNum];
-		dZA=friendlySquadZ[squadNum];
+		squadX=friendlySquadX[squadNum];
+		squadZ=friendlySquadZ[squadNum];
 		
-		if (Mathf.Abs(x-dXA) < 0.7f && Mathf.Abs(z-dZA) < 0.7f)
+		if (Mathf.Abs(x-squadX) < 0.7f && Mathf.Abs(z-squadZ) < 0.7f)
 			{
-			friendlySquadStartX[squadNum]=dXA;
-			friendlySquadStartZ[squadNum]=dZA;
+			friendlySquadStartX[squadNum]=squadX;
+			friendlySquadStartZ[squadNum]=squadZ;
 			
 			friendlySquadEndX[squadNum]=friendlySquadFinalX[squadNum]=x;
 			friendlySquadEndZ[squadNum]=friendlySquadFinalZ[squadNum]=z;
@@ -451,7 +448,7 @@ public virtual void  addSquadPath ( int  squadNum  ,  float  x  ,  float  z  )  
 			friendlySquadStartX[squadNum]=friendlySquadX[squadNum];
 			friendlySquadStartZ[squadNum]=friendlySquadZ[squadNum];
 
-			mapPos=(int)(friendlySquadPaths[startPos]%mapWidth);
+			mapPos=friendlySquadPaths[startPos]%mapWidth;
 			friendlySquadEndX[squadNum]=(mapPos/3) - 12.85f;
 			friendlySquadEndZ[squadNum]=7.86f - (Mathf.Floor(friendlySquadPaths[startPos]/mapWidth)/3);
 
@@ -495,7 +492,7 @@ public virtual void  addSquadPath ( int  squadNum  ,  float  x  ,  float  z  )  
 			enemySquadStartX[squadNum]=enemySquadX[squadNum];
 			enemySquadStartZ[squadNum]=enemySquadZ[squadNum];
 
-			mapPos=(int)(enemySquadPaths[startPos]%mapWidth);
+			mapPos=enemySquadPaths[startPos]%mapWidth;
 			enemySquadEndX[squadNum]=(mapPos/3) - 12.85f;
 			enemySquadEndZ[squadNum]=7.86f - (Mathf.Floor(enemySquadPaths[startPos]/mapWidth)/3);
 			
@@ -592,7 +589,6 @@ public virtual void  SetSquadMarchIcon ( int  squadNum  ,  int  firstTime  )  {
 public virtual void  ShowPath ( int  squadNum  )  {
 		int n;
 		int startPos;
-		int stepStart;
 		int step1;
 		int step2;
 		float mapPos;
@@ -606,9 +602,8 @@ public virtual void  ShowPath ( int  squadNum  )  {
 		//creating direction squares in the correct direction
 		
 		startPos = squadNum * 252;
-		stepStart=0;
 
-		for (n=stepStart;n<friendlySquadPathSize[squadNum]-1;n++)
+		for (n=0;n<friendlySquadPathSize[squadNum]-1;n++)
 		{
 		mapPos=friendlySquadPaths[n + startPos];
 		pX=(mapPos%mapWidth)/3 - 12.85f;
@@ -861,20 +856,14 @@ public virtual void  checkForCampaigns (   )  {
 							Vector3 playPosition;
 							Vector3 helpPosition;
 
-								float storeZ;
-								storeZ = -40;
 								storePosition=storeButton.transform.localPosition;
-								storePosition.z = storeZ;
+								storePosition.z = -40;
 								storeButton.transform.localPosition=storePosition;
-								float playZ;
-								playZ = -40;
 								playPosition=playButton.transform.localPosition;
-								playPosition.z = playZ;
+								playPosition.z = -40;
 								playButton.transform.localPosition=playPosition;
-								float helpZ;
-								helpZ = -40;
 								helpPosition=helpButton.transform.localPosition;
-								helpPosition.z = helpZ;
+								helpPosition.z = -40;
 								helpButton.transform.localPosition=helpPosition;
 						}
 						else
@@ -909,10 +898,8 @@ public virtual void  downloadCampaigns (   )  {
 						{
 						Vector3 panelPosition;
 
-								float panelX;
-								panelX = 47;
 								panelPosition=downloadPanel.transform.position;
-								panelPosition.x = panelX;
+								panelPosition.x = 47;
 								downloadPanel.transform.position=panelPosition;
 								if (campaignCode==1)
 									url = "http://campaigns.example/start/d.txt";
