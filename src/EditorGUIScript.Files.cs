@@ -45,7 +45,7 @@ public virtual void loadDirectories()
 public virtual void loadFiles()
 {
 int i;
-int found;
+int dotIndex;
 int start;
 string realPath;
 string[] tempFiles;
@@ -71,8 +71,8 @@ string path;
 	for (i = 0; i < files.Length; i++) {
 
 		files[i] = files[i].Substring(start);
-		found = files[i].IndexOf(".");
-		files[i] = files[i].Substring(0,found);
+		dotIndex = files[i].IndexOf(".");
+		files[i] = files[i].Substring(0,dotIndex);
 		}
 	// now we need to sort the files according to the sort order
 	for (i = 0; i < files.Length; i++) {
@@ -162,15 +162,13 @@ public virtual int IsFileLocked(string f)
 {
 string result;
 int ret = 0;
-int line;
 string[] lines;
 
 	StreamReader stream = new StreamReader(f);
 	result = stream.ReadLine();
 	string result2 = stream.ReadLine();
 	lines = result2.Split(","[0]);
-	line = UnityBuiltins.parseInt(lines[1]);
-	if (line != 0) ret = 1;
+	if (UnityBuiltins.parseInt(lines[1]) != 0) ret = 1;
 	stream.Close();
 	return ret;
 }
@@ -182,16 +180,14 @@ int i;
 int j;
 int selected = 0;
 int count = 0;
-int[] getSortOrder;
-string str;
+int[] sorted;
 string line;
 string[] lines;
 
-	getSortOrder = new int[200];
+	sorted = new int[200];
 	for (i = 0;i < files.Length; i++) {
-			getSortOrder[i] =0;
-			str = files[i];
-			StreamReader streamReaderSort = new StreamReader(str);
+			sorted[i] =0;
+			StreamReader streamReaderSort = new StreamReader(files[i]);
 			line = streamReaderSort.ReadLine();
 			line = streamReaderSort.ReadLine();
 			lines = line.Split(","[0]);
@@ -206,19 +202,18 @@ string[] lines;
 		sort = 999;
 		
 		for (i = 0; i < files.Length; i++) {
-			if (fileSortOrder[i] <= sort && (getSortOrder[i] == 0)) {
+			if (fileSortOrder[i] <= sort && (sorted[i] == 0)) {
 				sort = fileSortOrder[i];
 				selected = i;
 			}
 		}
 		fileSortOrder[selected] = count++;
-		getSortOrder[selected] = 1;
+		sorted[selected] = 1;
 	}
 }
 		
 public virtual bool hasFiles(string dir)
 {
-string[] fileCount;
 string path;
 
 	path = string.Empty;
@@ -227,9 +222,8 @@ string path;
 		path += "/";
 		}
 	dir = path + dir;
-	fileCount = Directory.GetFiles(dir, "*.aaw");
 	
-	return fileCount.Length > 0;
+	return Directory.GetFiles(dir, "*.aaw").Length > 0;
 }
 		
 public virtual void LoadSettings()
@@ -277,8 +271,8 @@ string path;
 
 public virtual void loadGame()
 {
-float desOpacity = 1.5f;
-float desOpacity2 = 1.535f;
+float flagHeight = 1.5f;
+float carriedFlagHeight = 1.535f;
 int i;
 int j;
 string line;
@@ -293,29 +287,27 @@ float squadVis;
 float squadSize;
 float texU;
 float texV;
-int squadmove;
+int cornerAngle;
 int flagattach;
 int[] dataString;
 int missionLimit;
 int difficulty;
 IUIListObject item;
-string str2;
+string path;
 Vector3 vector;
 
 	WriteOpponent();
-	str2 = string.Empty;
+	path = string.Empty;
 	if (myRuntime == 1 || myRuntime == 2) {
-		str2 = Application.persistentDataPath;
-		str2 += "/";
+		path = Application.persistentDataPath;
+		path += "/";
 		}
 	zoomStart = camera.orthographicSize = uiCamera.orthographicSize = aspectSize[gameAspect];
-	x = aspectX[gameAspect];
 	vector = transform.position;
-	vector.x = x;
+	vector.x = aspectX[gameAspect];
 	transform.position = vector;
-	x = aspectZ[gameAspect];
 	vector = transform.position;
-	vector.z = x;
+	vector.z = aspectZ[gameAspect];
 	transform.position = vector;
 
 	dataString = new int[100];
@@ -323,7 +315,7 @@ Vector3 vector;
 	youWonText.Text = "Play another Mission?";
 	
 	try {
-		str = str2 + directories[selectedDirectory] + "/" + fileName;
+		str = path + directories[selectedDirectory] + "/" + fileName;
 		numFriendlyMen = 0;
 		numEnemyMen = 0;
 		using StreamReader streamReader1 = new StreamReader(str + ".aaw");
@@ -434,17 +426,17 @@ Vector3 vector;
 				}
 				// determine the angle to rotate it
 				if (position%2 != 0) {
-					if ((squadSize % 2) != 0) squadmove = 270;
-					else squadmove = 180;
+					if ((squadSize % 2) != 0) cornerAngle = 270;
+					else cornerAngle = 180;
 					}
 				else {
-					if (squadSize%2 != 0) squadmove = 0;
-					else squadmove = 90;
+					if (squadSize%2 != 0) cornerAngle = 0;
+					else cornerAngle = 90;
 					}				
 				squadObject = (GameObject)Instantiate(cornerPrefabs[j]);
 				squadObject.name = "c" + i.ToString();
 				squadObject.transform.position = new Vector3(w + 0.25f, 0.01f, squadVis + 0.248f);
-				squadObject.transform.Rotate(Vector3.up * squadmove);
+				squadObject.transform.Rotate(Vector3.up * cornerAngle);
 				squadObject.transform.localScale = new Vector3(0.54f, 1, 0.54f);
 				squadObject.renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
 				x += 0.005f;
@@ -576,7 +568,7 @@ Vector3 vector;
 			squadObject = (GameObject)Instantiate(flagPrefab);
 			squadObject.name = "m" + i.ToString();
 			flagattach = isFlagAttached(i);
-			position = (int)desOpacity;
+			position = (int)flagHeight;
 			squadSize = 1;
 			texU = flagU[flagType[i]];
 			texV = flagV[flagType[i]];
@@ -586,7 +578,7 @@ Vector3 vector;
 					flagattach -= 100;
 					squadObject.transform.parent = enemyObject[flagattach].transform;
 					}
-				position = (int)desOpacity2;
+				position = (int)carriedFlagHeight;
 				squadSize = 0.7f;
 				x = 0;
 				y = 1;
@@ -636,9 +628,8 @@ Vector3 vector;
 	dragX = -400;
 	friendNum.Text = friendNumShadow.Text = numFriendlyMen.ToString();
 	enemyNum.Text = enemyNumShadow.Text = numEnemyMen.ToString();
-	desOpacity = -40;
 	vector = loadCancelBtn.transform.localPosition;
-	vector.y = desOpacity;
+	vector.y = -40;
 	loadCancelBtn.transform.localPosition = vector;
 	if (timeSpeed == 1.3f) {
 		((UIStateToggleBtn)speedButton.GetComponent(typeof(UIStateToggleBtn))).SetToggleState(0);
@@ -649,17 +640,14 @@ Vector3 vector;
 	item.Data = 0;
 	HideFightPanel();
 	HideRightButtons();
-	position = -19;
 	vector = squadSizeText.transform.localPosition;
-	vector.z = position;
+	vector.z = -19;
 	squadSizeText.transform.localPosition = vector;
-	position = -19;
 	vector = squadSizeNumber.transform.localPosition;
-	vector.z = position;
+	vector.z = -19;
 	squadSizeNumber.transform.localPosition = vector;
-	position = -19;
 	vector = squadConditionBar.transform.localPosition;
-	vector.z = position;
+	vector.z = -19;
 	squadConditionBar.transform.localPosition = vector;
 	UnityEngine.Random.seed = 4;
 	if (played[selectedMission] == 0) {

@@ -275,7 +275,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		
 		j1 =  (int)(Mathf.Floor(x1)+13);
 		j2 =  (int)(Mathf.Floor(-z1)+8);
-		h = j1 + j2*28;
+		h = j1 + j2*tilesX;
 		
 		if(x1 < -12.8f || x1 > 14.8f || z1 > 7.6f || z1 < -7.7f)
 			h = -1;
@@ -295,7 +295,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 	public virtual float GetTerrainSpeedUnderSquad (  int  squadNum)
 	{
 		int t;
-		float _1;
+		float cornerSpeed;
 		
 		float t1;
 		float t2;
@@ -325,41 +325,41 @@ public partial class EditorGUIScript : MonoBehaviour {
 			t2 = 16 - enemySquadZ[squadNum - 100]*2;
 		}
 		
-		t1 = (float) Mathf.Floor(t1);
-		t2 = (float) Mathf.Floor(t2);
+		t1 = Mathf.Floor(t1);
+		t2 = Mathf.Floor(t2);
 		
 		
 		t = (int) (t1 + t2 * 56);
 		
-		_1 = 0;	
+		cornerSpeed = 0;	
 			
 		if(cornerData[t] == 0 || cornerData[t] == 1)
 		{
-			_1 = 1;
+			cornerSpeed = 1;
 		}
 		else if(cornerData[t] == 2)
 		{		
-			_1 = 0.5f;
+			cornerSpeed = 0.5f;
 			if(squadNum > 99)
-				_1 = 0.7f;
+				cornerSpeed = 0.7f;
 				
 		}
 		else
 		if(cornerData[t] == 5)
-			_1 = 0.25f;
+			cornerSpeed = 0.25f;
 		
 		else
 		if(cornerData[t] == 3 || cornerData[t] == 4)
-			_1 = 0.1f;
+			cornerSpeed = 0.1f;
 			
 		else
 		if(cornerData[t] == 6)
-			_1 = 0.1f;
+			cornerSpeed = 0.1f;
 		
 		
 		
-		if(_1 > r4)
-			r4 = _1;
+		if(cornerSpeed > r4)
+			r4 = cornerSpeed;
 		
 		
 		return r4;
@@ -378,7 +378,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		j1 = 13 + (int)Mathf.Floor(px);
 		j2 = 7 - (int)Mathf.Floor(pz);
 		
-		t = tileData[(int) (j1 + j2 * 28)];
+		t = tileData[(int) (j1 + j2 * tilesX)];
 		
 		
 		j1 = 26 + px * 2;
@@ -413,7 +413,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		}
 			
 		
-		return j1 + j2 * 28;
+		return j1 + j2 * tilesX;
 	}
 	
 	public virtual float GetCenterTileUnderSquad ( int  squadNum)
@@ -443,7 +443,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 				j1 = 13 + (int)Mathf.Floor(j1);
 				j2 = 7 - (int)Mathf.Floor(j2);
 					
-				return j1 + j2 * 28;
+				return j1 + j2 * tilesX;
 			}
 		}
 		
@@ -461,7 +461,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		j2 = 7 - (int)Mathf.Floor(flagZ[flagNum]);
 			
 		
-		return j1 + j2 * 28;
+		return j1 + j2 * tilesX;
 	}
 	
 	
@@ -564,21 +564,21 @@ public partial class EditorGUIScript : MonoBehaviour {
 	{
 		int n;
 		 int buttonAmount = 5;
-		int _1;
+		int squadNum;
 		Vector3 pos;
 		
 		tapTimer = 0;
 		
 		
-		_1 = selectedSquad;
+		squadNum = selectedSquad;
 		
-		if(IsSquadFighting(_1) != -1)
+		if(IsSquadFighting(squadNum) != -1)
 			return;
 		
-		if(_1 < 100)
+		if(squadNum < 100)
 		{
-			conditionBar.Value = friendlySquadCondition[_1]/100;
-			sizeText.Text = friendlySquadSize[_1]+"";
+			conditionBar.Value = friendlySquadCondition[squadNum]/100;
+			sizeText.Text = friendlySquadSize[squadNum]+"";
 			
 			((UIStateToggleBtn)squadSpeedButton.GetComponent(typeof(UIStateToggleBtn))).SetToggleState(friendlySquadSpeed[selectedSquad]);
 			((UIStateToggleBtn)squadSpeedStoneButton.GetComponent(typeof(UIStateToggleBtn))).SetToggleState(friendlySquadSpeed[selectedSquad]);
@@ -595,7 +595,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 			pos.z = buttonZ;
 			squadSpeedButton.transform.localPosition = pos;
 			
-			if(friendlySquadSize[_1] > 1)
+			if(friendlySquadSize[squadNum] > 1)
 			{
 				pos = squadSplitButton.transform.localPosition;
 				pos.z = buttonZ;
@@ -639,7 +639,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 			}
 				
 			
-			if(friendlySquadGroup[_1] == -1)
+			if(friendlySquadGroup[squadNum] == -1)
 			{
 				pos = squadGroupButton.transform.localPosition;
 				pos.z = buttonZ;
@@ -652,7 +652,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 				squadUnGroupButton.transform.localPosition = pos;
 			}
 			
-			if(IsSquadFighting(_1) != -1)
+			if(IsSquadFighting(squadNum) != -1)
 			{
 				pos = squadMoveButton.transform.localPosition;
 				pos.z = buttonOut;
@@ -696,7 +696,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 				buttonSize = -7.9f;
 			}
 			
-			if(friendlySquadSize[_1] > 1)
+			if(friendlySquadSize[squadNum] > 1)
 			{
 				pos = squadSplitButton.transform.localPosition;
 				pos.x = buttonSize;
@@ -710,7 +710,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 				squadJoinButton.transform.localPosition = pos;
 				buttonSize += squadSpeedButtonSize;
 			}
-			if(friendlySquadGroup[_1] == -1)
+			if(friendlySquadGroup[squadNum] == -1)
 			{
 				pos = squadGroupButton.transform.localPosition;
 				pos.x = buttonSize;
@@ -724,7 +724,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 			}
 	
 			buttonSize+=squadSpeedButtonSize;
-			if(IsSquadFighting(_1) == -1)
+			if(IsSquadFighting(squadNum) == -1)
 			{
 				pos = moveButtonIcon.transform.localPosition;
 				pos.x = buttonSize;
@@ -854,7 +854,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		 int n;
 		 int j;
 		
-		for(n = 0;n < (int)numEnemySquads; n++)
+		for(n = 0;n < numEnemySquads; n++)
 		{	
 			if(deletedEnemySquads[n] == 0)
 			{
@@ -876,7 +876,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		 int n;
 		 int j;
 		
-		for(n = 0;n < (int)numFriendlySquads; n++)
+		for(n = 0;n < numFriendlySquads; n++)
 		{	
 			if(deletedFriendlySquads[n] == 0 )
 			{
@@ -1034,7 +1034,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		
 		n3 = 100;
 		
-		for (n = 0; n < (int)numEnemySquads; n++)
+		for (n = 0; n < numEnemySquads; n++)
 		{	if (deletedEnemySquads[n] == 0 && enemyFightList[n] == friendlyFightList[s])
 			{	
 
@@ -1073,7 +1073,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 		float tx, tz;
 		
 		joinNum = -1;
-		for (n = 0; n < (int)numFlags; n++)
+		for (n = 0; n < numFlags; n++)
 		{	
 			if (isFlagAttached(n) != -1 && a == 0)
 				continue;
@@ -1191,12 +1191,12 @@ public partial class EditorGUIScript : MonoBehaviour {
 		int num = 0;
 		 
 		
-		for(n=0;n<(int)numFlags;n++)
+		for(n=0;n<numFlags;n++)
 		{
 			if(flagType[n] != f)
 				continue;
 			
-			for(j=0;j<(int)numFriendlySquads;j++)
+			for(j=0;j<numFriendlySquads;j++)
 			{
 				if(deletedFriendlySquads[j] != 0)
 					continue;
