@@ -219,13 +219,12 @@ public partial class EditorGUIScript : MonoBehaviour {
     public virtual void fixBridges() {
         int n, v, v2, w, w1;
         float f, f2 = 0;
-        GameObject sobj = null;
 
         for (n = 0; n < totalSize; n++)
         {
-            v = n - 28;
+            v = n - tilesX;
             if (v < 0) v = n;
-            v2 = n + 28;
+            v2 = n + tilesX;
             if (v2 >= totalSize) v2 = n;
             w = n - 1;
             if (w < 0) w = n;
@@ -292,8 +291,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 
                 if (f > 0)
                 {
-                    sobj = GameObject.Find("" + n);
-                    sobj.renderer.material.SetTextureOffset("_MainTex", new Vector2(f, f2));
+                    GameObject.Find("" + n).renderer.material.SetTextureOffset("_MainTex", new Vector2(f, f2));
                 }
             }
 
@@ -309,9 +307,6 @@ public partial class EditorGUIScript : MonoBehaviour {
     }
 
     public virtual void LoadButton() {
-        int n;
-        string[] tempfArr;
-        IUIListObject item;
 
 
         HideBottomButtons();
@@ -330,8 +325,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 
             buttonDown = 8;
 
-            float newPosition = loadPanelX;
-            loadPanel.transform.position = new Vector3(newPosition, loadPanel.transform.position.y, loadPanel.transform.position.z);
+            loadPanel.transform.position = new Vector3(loadPanelX, loadPanel.transform.position.y, loadPanel.transform.position.z);
             ((UIStateToggleBtn)opponentToggle.GetComponent(typeof(UIStateToggleBtn))).SetToggleState(opponent);
             LoadCampaignInput();
             RefreshMissionList();
@@ -342,10 +336,6 @@ public partial class EditorGUIScript : MonoBehaviour {
 
     //different function because it comes after press on directory
     public virtual void LoadCampaignInput() {
-        int n;
-        string[] tempfArr;
-        object dat;
-        IUIListObject item;
 
         //campaign directory finished  
 
@@ -360,22 +350,21 @@ public partial class EditorGUIScript : MonoBehaviour {
     public virtual void RefreshMissionList() {
 
         int n;
-        string tempfArr;
-        object dat;
+        string missionName;
         IUIListObject item;
 
         missionsList.ClearList(true);
         playedList.ClearList(true);
         for (n = 0; n < files.Length; n++)
         {
-            tempfArr = files[n];
-            if (tempfArr.Length > 22) tempfArr = tempfArr.Substring(0, 22);
+            missionName = files[n];
+            if (missionName.Length > 22) missionName = missionName.Substring(0, 22);
 
 
-            if (lockedFiles[n] != 0) item = missionsList.CreateItem(itemObjBlank, tempfArr);
-            else if (missionSkill[n] == 0) item = missionsList.CreateItem(itemObjGreen, tempfArr);
-            else if (missionSkill[n] == 1) item = missionsList.CreateItem(itemObj, tempfArr);
-            else item = missionsList.CreateItem(itemObjRed, tempfArr);
+            if (lockedFiles[n] != 0) item = missionsList.CreateItem(itemObjBlank, missionName);
+            else if (missionSkill[n] == 0) item = missionsList.CreateItem(itemObjGreen, missionName);
+            else if (missionSkill[n] == 1) item = missionsList.CreateItem(itemObj, missionName);
+            else item = missionsList.CreateItem(itemObjRed, missionName);
             item.Data = n;
 
             if (lockedFiles[n] != 0) item = playedList.CreateItem(itemObjLocked, string.Empty);
@@ -409,8 +398,7 @@ public partial class EditorGUIScript : MonoBehaviour {
         buttonDown = -1;
 
         //bring the panel back so that it doesn't show up on OnGUI
-        float newPosition = 40;
-        loadPanel.transform.position = new Vector3(newPosition, loadPanel.transform.position.y, loadPanel.transform.position.z);
+        loadPanel.transform.position = new Vector3(40, loadPanel.transform.position.y, loadPanel.transform.position.z);
 
         missionsList.ClearList(true);
 
@@ -455,8 +443,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 
 
             ShowAllPaths(); //also used when bringing up squad options ...
-            float newPosition = -9;
-            menPanel.transform.position = new Vector3(menPanel.transform.position.x, menPanel.transform.position.y, newPosition);
+            menPanel.transform.position = new Vector3(menPanel.transform.position.x, menPanel.transform.position.y, -9);
             HideBottomButtons();
             if (playGameMusic != 0) music.Pause();
         }
@@ -464,8 +451,7 @@ public partial class EditorGUIScript : MonoBehaviour {
         {
 
             deletePathSquares();
-            float newPosition = -44;
-            menPanel.transform.position = new Vector3(menPanel.transform.position.x, menPanel.transform.position.y, newPosition);
+            menPanel.transform.position = new Vector3(menPanel.transform.position.x, menPanel.transform.position.y, -44);
 
             ShowBottomButtons();
             if (playGameMusic != 0) music.Play();
@@ -488,16 +474,14 @@ public partial class EditorGUIScript : MonoBehaviour {
         ((ButtonsScript)buttonsScript.GetComponent(typeof(ButtonsScript))).GameOK();
         buttonDown = 7;
 
-        float newPosition = introPanelX;
-        introPanel.transform.position = new Vector3(newPosition, introPanel.transform.position.y, introPanel.transform.position.z);
+        introPanel.transform.position = new Vector3(introPanelX, introPanel.transform.position.y, introPanel.transform.position.z);
 
         HideBottomButtons();
     }
     public virtual void IntroOKButton() {
 
         buttonDown = 49;
-        float newPosition = -36.47f;
-        introPanel.transform.position = new Vector3(newPosition, introPanel.transform.position.y, introPanel.transform.position.z);
+        introPanel.transform.position = new Vector3(-36.47f, introPanel.transform.position.y, introPanel.transform.position.z);
         ShowBottomButtons();
 
         if (showQuote != 0) ShowQuote();
@@ -525,19 +509,14 @@ public partial class EditorGUIScript : MonoBehaviour {
         buttonDown = 2;
 
         GameObject g = GameObject.Find("QuitPanel");
-        float newPosition = 1.185f;
-        g.transform.position = new Vector3(newPosition, g.transform.position.y, g.transform.position.z);
+        g.transform.position = new Vector3(1.185f, g.transform.position.y, g.transform.position.z);
 
-        newPosition = -140f;
-        gamePanel.transform.position = new Vector3(newPosition, gamePanel.transform.position.y, gamePanel.transform.position.z);
-        newPosition = -101f;
-        winPanel.transform.position = new Vector3(newPosition, winPanel.transform.position.y, winPanel.transform.position.z);
-        newPosition = 52f;
-        winPanel.transform.position = new Vector3(winPanel.transform.position.x, winPanel.transform.position.y, newPosition);
+        gamePanel.transform.position = new Vector3(-140f, gamePanel.transform.position.y, gamePanel.transform.position.z);
+        winPanel.transform.position = new Vector3(-101f, winPanel.transform.position.y, winPanel.transform.position.z);
+        winPanel.transform.position = new Vector3(winPanel.transform.position.x, winPanel.transform.position.y, 52f);
 
         g = GameObject.Find("LoseGamePanel");
-        newPosition = -140f;
-        g.transform.position = new Vector3(newPosition, g.transform.position.y, g.transform.position.z);
+        g.transform.position = new Vector3(-140f, g.transform.position.y, g.transform.position.z);
 
         HideBottomButtons();
     }
@@ -547,8 +526,7 @@ public partial class EditorGUIScript : MonoBehaviour {
         buttonDown = -1;
 
         GameObject g = GameObject.Find("QuitPanel");
-        float newPosition = -36.47f;
-        g.transform.position = new Vector3(newPosition, g.transform.position.y, g.transform.position.z);
+        g.transform.position = new Vector3(-36.47f, g.transform.position.y, g.transform.position.z);
 
         if (quitFrom == 0) ShowBottomButtons();
         else ((ButtonsScript)buttonsScript.GetComponent(typeof(ButtonsScript))).NewButton();
@@ -567,8 +545,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 
         //BringAlertPanelOut
         GameObject g = GameObject.Find("AlertPanel");
-        float newPosition = 46.8f;
-        g.transform.position = new Vector3(newPosition, g.transform.position.y, g.transform.position.z);
+        g.transform.position = new Vector3(46.8f, g.transform.position.y, g.transform.position.z);
 
         alertText.Text = alertS;
 
@@ -584,8 +561,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 
         //BringAlertPanelBack
         GameObject g = GameObject.Find("AlertPanel");
-        float newPosition = 94.55f;
-        g.transform.position = new Vector3(newPosition, g.transform.position.y, g.transform.position.z);
+        g.transform.position = new Vector3(94.55f, g.transform.position.y, g.transform.position.z);
 
         ShowBottomButtons();
 
@@ -684,8 +660,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 
         //BringNewVersionPanelOut
         GameObject g = GameObject.Find("NewVersionPanel");
-        float newPosition = 46.8f;
-        g.transform.position = new Vector3(newPosition, g.transform.position.y, g.transform.position.z);
+        g.transform.position = new Vector3(46.8f, g.transform.position.y, g.transform.position.z);
 
 
         HideBottomButtons();
@@ -699,8 +674,7 @@ public partial class EditorGUIScript : MonoBehaviour {
 
         //BringNewVersionPanelBack
         GameObject g = GameObject.Find("NewVersionPanel");
-        float newPosition = 94.55f;
-        g.transform.position = new Vector3(newPosition, g.transform.position.y, g.transform.position.z);
+        g.transform.position = new Vector3(94.55f, g.transform.position.y, g.transform.position.z);
 
         ShowBottomButtons();
 
@@ -713,8 +687,7 @@ public partial class EditorGUIScript : MonoBehaviour {
             buttonDown = 51;
             SelectedSquadOKButton();
             HideBottomButtons();
-            int newPosition = 0;
-            moveTextPanel.transform.localPosition = new Vector3(moveTextPanel.transform.localPosition.x, moveTextPanel.transform.localPosition.y, newPosition);
+            moveTextPanel.transform.localPosition = new Vector3(moveTextPanel.transform.localPosition.x, moveTextPanel.transform.localPosition.y, 0);
             lastDown = currentDown = false;  //because messes it up when book loads
 
 
@@ -818,8 +791,7 @@ public partial class EditorGUIScript : MonoBehaviour {
             //note that panel has to be small for this (big ones crash the computer)
             buttonDown = 59;
             HideBottomButtons();
-            int newPosition = 0;
-            groupTextPanel.transform.localPosition = new Vector3(groupTextPanel.transform.localPosition.x, groupTextPanel.transform.localPosition.y, newPosition);
+            groupTextPanel.transform.localPosition = new Vector3(groupTextPanel.transform.localPosition.x, groupTextPanel.transform.localPosition.y, 0);
             lastDown = currentDown = false;  //because messes it up when book loads
         }
 

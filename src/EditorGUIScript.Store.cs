@@ -103,15 +103,15 @@ public virtual void StoreOKButtonOld() {
 
 public virtual void MainMenuButton() {
     deleteAllSquads();
-    gamePanel.transform.position = new Vector3 (-140, ((UnityEngine.Component) gamePanel).transform.position.y, ((UnityEngine.Component) gamePanel).transform.position.z);
+    gamePanel.transform.position = new Vector3 (-140, gamePanel.transform.position.y, gamePanel.transform.position.z);
     buttonDown = 7;
     missionUnlock = 0;
-    ((UnityEngine.Component) titlePanel).transform.position = new Vector3 (((UnityEngine.Component) titlePanel).transform.position.x, ((UnityEngine.Component) titlePanel).transform.position.y, titlePanelZ);
-    ((UnityEngine.Component) centerPanel).transform.position = new Vector3 (((UnityEngine.Component) centerPanel).transform.position.x, ((UnityEngine.Component) centerPanel).transform.position.y, -19.06545f);
+    titlePanel.transform.position = new Vector3 (titlePanel.transform.position.x, titlePanel.transform.position.y, titlePanelZ);
+    centerPanel.transform.position = new Vector3 (centerPanel.transform.position.x, centerPanel.transform.position.y, -19.06545f);
     bottomPanel.transform.position = new Vector3 (bottomPanel.transform.position.x, bottomPanel.transform.position.y, -16.14154f);
-    zoomStart = (((UnityEngine.Component) this).camera.orthographicSize = uiCamera.orthographicSize = aspectSize[gameAspect]);
-    ((UnityEngine.Component) this).transform.position = new Vector3 (aspectX[gameAspect], ((UnityEngine.Component) this).transform.position.y, ((UnityEngine.Component) this).transform.position.z);
-    ((UnityEngine.Component) this).transform.position = new Vector3 (((UnityEngine.Component) this).transform.position.x, ((UnityEngine.Component) this).transform.position.y, aspectZ[gameAspect]);
+    zoomStart = (camera.orthographicSize = uiCamera.orthographicSize = aspectSize[gameAspect]);
+    transform.position = new Vector3 (aspectX[gameAspect], transform.position.y, transform.position.z);
+    transform.position = new Vector3 (transform.position.x, transform.position.y, aspectZ[gameAspect]);
 }
 
 }
