@@ -88,6 +88,7 @@ public class EnemyAIScript : MonoBehaviour
         int f;
         int start;
         int end;
+        int carrier;
         float tx;
         float tz;
         float dx;
@@ -137,18 +138,18 @@ public class EnemyAIScript : MonoBehaviour
         else if (goalType[x] == 3)
         {
             f = goal[x];
-            end = gui.isFlagAttached(f);
-            if (end >= 100)
+            carrier = gui.isFlagAttached(f);
+            if (carrier >= 100)
             {
                 // an enemy squad has it already
                 SetIdle(x);
                 return;
             }
-            if (end != -1)
+            if (carrier != -1)
             {
                 // follow the friendly squad that carries it
-                tx = gui.friendlySquadX[end];
-                tz = gui.friendlySquadZ[end];
+                tx = gui.friendlySquadX[carrier];
+                tz = gui.friendlySquadZ[carrier];
             }
             else
             {

@@ -76,7 +76,7 @@ public class PathFinding : MonoBehaviour
             // the tile under it
             tileSpeed = 1;
             enemyTileSpeed = 1;
-            t = gui.tileData[(int)(13 + Mathf.Floor(x) + (7 - Mathf.Floor(z)) * 28)];
+            t = gui.tileData[(int)(13 + Mathf.Floor(x) + (7 - Mathf.Floor(z)) * gui.tilesX)];
             if (t == 2)
             {
                 tileSpeed = 0.5f;
