@@ -427,11 +427,11 @@ public partial class EditorGUIScript : MonoBehaviour
                     if (t == 0 || t == 3 || t == 4 || t == 7)
                         c = 0;
                     if (t == 8 || t == 9)
-                        c = this.conditionTimer;
+                        c = this.recuperationRate;
                     //fount condition is damaged when enemies are close
                     if (t == 10)
                     {
-                        c = this.conditionTimer / 2;
+                        c = this.recuperationRate / 2;
                         // if there is another friendly squad in the neighboring zone, condition damage is doubled
                         if (tileData[j + 1] == 8 || tileData[j + 1] == 9 || tileData[j - 1] == 8 || tileData[j - 1] == 9
                             || tileData[j + tilesX] == 8 || tileData[j + tilesX] == 9 || tileData[j - tilesX] == 8

@@ -351,10 +351,10 @@ Vector3 vector;
 		recruitTimer /= 20;
 		recruitTimer += 0.05f;
 		// calculate condition interval
-		conditionTimer = recuperation;
-		conditionTimer *= conditionTimer;
-		conditionTimer /= 200;
-		conditionTimer += 1;
+		recuperationRate = recuperation;
+		recuperationRate *= recuperationRate;
+		recuperationRate /= 200;
+		recuperationRate += 1;
 		// set the bars
 		w = mountainDanger;
 		mountainDangerBar.Value = (w / 100);

@@ -9,7 +9,7 @@ public partial class EditorGUIScript : MonoBehaviour
 public virtual void  DeleteSquad ( int  n  )  {
 		GameObject flagObject = null; //flag to be undertaken
 		int nextFriendlySquad;
-		int nfsAttached;
+		int attachedFlag;
 		int nZ;
 
 		float flagOffsetX;
@@ -36,17 +36,17 @@ public virtual void  DeleteSquad ( int  n  )  {
 				HideFightPanel();
 
 				// hide squad size bar
-									Vector3 squadSizeBox_new_local_position = squadSizeText.transform.localPosition;
-									squadSizeBox_new_local_position.z = -19;
-									squadSizeText.transform.localPosition = squadSizeBox_new_local_position;
+									Vector3 sizeTextPos = squadSizeText.transform.localPosition;
+									sizeTextPos.z = -19;
+									squadSizeText.transform.localPosition = sizeTextPos;
 
-									Vector3 squadSizeNumber_new_local_position = squadSizeNumber.transform.localPosition;
-									squadSizeNumber_new_local_position.z = -19;
-									squadSizeNumber.transform.localPosition = squadSizeNumber_new_local_position;
+									Vector3 sizeNumberPos = squadSizeNumber.transform.localPosition;
+									sizeNumberPos.z = -19;
+									squadSizeNumber.transform.localPosition = sizeNumberPos;
 
-									Vector3 squadConditionBar_new_local_position = squadConditionBar.transform.localPosition;
-									squadConditionBar_new_local_position.z = -19;
-									squadConditionBar.transform.localPosition = squadConditionBar_new_local_position;
+									Vector3 conditionBarPos = squadConditionBar.transform.localPosition;
+									conditionBarPos.z = -19;
+									squadConditionBar.transform.localPosition = conditionBarPos;
 			}
 		}
 
@@ -62,8 +62,8 @@ public virtual void  DeleteSquad ( int  n  )  {
 		{
 			if (friendlySquadFlagAttach[n]!=-1)
 			{
-				nfsAttached=friendlySquadFlagAttach[n];
-					flagObject=GameObject.Find("m" + nfsAttached);
+				attachedFlag=friendlySquadFlagAttach[n];
+					flagObject=GameObject.Find("m" + attachedFlag);
 
 				//if on battle, check for attack by opponents
 				if (friendlyFightList[n]!=-1)
@@ -73,17 +73,17 @@ public virtual void  DeleteSquad ( int  n  )  {
 					{
 						nextFriendlySquad = ClosestEnemySquadInBattle(n,0);
 						if (nextFriendlySquad!=-1)
-							if (enemyEndgameGoal == flagType[nfsAttached] && enemyEndgameTo == -1)
+							if (enemyEndgameGoal == flagType[attachedFlag] && enemyEndgameTo == -1)
 							{
 								endgame = 2;
 								return;
 							}
-						DropFlag(flagObject,nfsAttached,n,0);
+						DropFlag(flagObject,attachedFlag,n,0);
 					}
 					else
 					{
 						//attach the flag to new squad
-						if (enemyEndgameGoal == flagType[nfsAttached] && enemyEndgameTo == -1)
+						if (enemyEndgameGoal == flagType[attachedFlag] && enemyEndgameTo == -1)
 						{
 							endgame = 2;
 							return;
@@ -91,12 +91,12 @@ public virtual void  DeleteSquad ( int  n  )  {
 						flagObject.transform.parent=enemyObject[nextFriendlySquad].transform;
 						flagOffsetX=-0.02f;
 						flagOffsetZ=1;
-						if (flagType[nfsAttached]==4)
+						if (flagType[attachedFlag]==4)
 						{
 							flagOffsetX=flagOffsetX + 0.36f;
 							flagOffsetZ=flagOffsetZ + 0.25f;
 						}
-						if (flagType[nfsAttached]==5)
+						if (flagType[attachedFlag]==5)
 						{
 							flagOffsetX=flagOffsetX + 0.16f;
 							flagOffsetZ=flagOffsetZ- 0.12f;
@@ -107,7 +107,7 @@ public virtual void  DeleteSquad ( int  n  )  {
 					}
 				}
 				else
-					DropFlag(flagObject,nfsAttached,n,0);
+					DropFlag(flagObject,attachedFlag,n,0);
 			}
 
 			//check for group leading
@@ -161,9 +161,9 @@ public virtual void  DeleteSquad ( int  n  )  {
 			//drop attached flag
 			if (enemySquadFlagAttach[n]!=-1)
 			{
-				nfsAttached=enemySquadFlagAttach[n];
+				attachedFlag=enemySquadFlagAttach[n];
 
-					flagObject=GameObject.Find("m" + nfsAttached);
+					flagObject=GameObject.Find("m" + attachedFlag);
 
 				//if on battle, check for attack by opponents
 				if (enemyFightList[n]!=-1)
@@ -173,17 +173,17 @@ public virtual void  DeleteSquad ( int  n  )  {
 					{
 						nextFriendlySquad = ClosestFriendlySquadInBattle(n,0);
 						if (nextFriendlySquad!=-1)
-							if (playerEndgameGoal == flagType[nfsAttached]  && playerEndgameTo == -1 )
+							if (playerEndgameGoal == flagType[attachedFlag]  && playerEndgameTo == -1 )
 							{
 							endgame = 1;
 							return;
 							}
-						DropFlag(flagObject,nfsAttached,n,1);
+						DropFlag(flagObject,attachedFlag,n,1);
 					}
 					else
 					{
 						//attach the flag to new squad
-						if (playerEndgameGoal == flagType[nfsAttached]  && playerEndgameTo == -1 )
+						if (playerEndgameGoal == flagType[attachedFlag]  && playerEndgameTo == -1 )
 						{
 							endgame = 1;
 							return;
@@ -191,12 +191,12 @@ public virtual void  DeleteSquad ( int  n  )  {
 						flagObject.transform.parent=friendlyObject[nextFriendlySquad].transform;
 						flagOffsetX=-0.02f;
 						flagOffsetZ=1;
-						if (flagType[nfsAttached]==4)
+						if (flagType[attachedFlag]==4)
 						{
 							flagOffsetX=flagOffsetX + 0.36f;
 							flagOffsetZ=flagOffsetZ + 0.25f;
 						}
-						if (flagType[nfsAttached]==5)
+						if (flagType[attachedFlag]==5)
 						{
 							flagOffsetX=flagOffsetX + 0.16f;
 							flagOffsetZ=flagOffsetZ- 0.12f;
@@ -207,7 +207,7 @@ public virtual void  DeleteSquad ( int  n  )  {
 					}
 				}
 				else
-					DropFlag(flagObject,nfsAttached,n,1);
+					DropFlag(flagObject,attachedFlag,n,1);
 			}
 
 			enemyObject[n].transform.GetComponent<Renderer>().material.color = Color.white;

@@ -197,7 +197,7 @@ public partial class EditorGUIScript : MonoBehaviour {
         float x = 0;
         float z = 0;
         float squadScale;
-        GameObject temple;
+        GameObject squadObject;
 
         if (tapTimer >= 0.5f)
         {
@@ -224,15 +224,15 @@ public partial class EditorGUIScript : MonoBehaviour {
             friendlyDeleteManTimer[j] = 0;
             friendlyFightList[j] = -1;
 
-            temple = (GameObject)Instantiate(squadPrefab);
-            friendlyObject[j] = temple;
-            temple.name = "f" + j;
-            temple.transform.position = new Vector3(x, 0.03f + (8 - z) / 16, z);
+            squadObject = (GameObject)Instantiate(squadPrefab);
+            friendlyObject[j] = squadObject;
+            squadObject.name = "f" + j;
+            squadObject.transform.position = new Vector3(x, 0.03f + (8 - z) / 16, z);
             squadScale = (100 + friendlySquadSize[j] * 2.5f) / 100;
-            temple.transform.localScale = new Vector3(squadScale, 1, squadScale);
-            temple.renderer.material = pieces;
-            temple.renderer.material.SetTextureScale("_MainTex", new Vector2(1.25f, 1.25f));
-            temple.renderer.material.SetTextureOffset("_MainTex", new Vector2(friendU[0], friendV[0]));
+            squadObject.transform.localScale = new Vector3(squadScale, 1, squadScale);
+            squadObject.renderer.material = pieces;
+            squadObject.renderer.material.SetTextureScale("_MainTex", new Vector2(1.25f, 1.25f));
+            squadObject.renderer.material.SetTextureOffset("_MainTex", new Vector2(friendU[0], friendV[0]));
 
             squadScale = (100 + friendlySquadSize[n] * 2.5f) / 100;
             friendlyObject[n].transform.localScale = new Vector3(squadScale, 1, squadScale);

@@ -701,7 +701,7 @@ public partial class EditorGUIScript : MonoBehaviour
     private float PathDelayTimer;
     private float recruitTimer;
     [System.NonSerialized]
-    internal float conditionTimer;
+    internal float recuperationRate;
     private float nextUpdateTimer = 0.6f;
     private float HideSquadUpdateTimer = 0.3f;
 
